@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class EnsureClanManagerExists : MonoBehaviour
+{
+    public GameObject prefab;
+    void Awake()
+    {
+        // Spawns the manager only if none is registered yet. The spawned copy registers itself in
+        // its own Awake.
+        if(ClanManager.Instance == null)
+        {
+            GameObject obj = Instantiate(prefab);
+            // Kept at the scene root.
+            obj.transform.parent = null;
+        }
+    }
+}

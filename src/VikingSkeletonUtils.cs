@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using Spine.Unity;
+using UnityEngine;
+
+public class VikingSkeletonUtils
+{
+    public static void SetHairColor(SkeletonAnimation animation, Color color)
+    {
+        var slots = animation.Skeleton.Slots.Items;
+        var count = animation.Skeleton.Slots.Count;
+
+        var slotsName = new List<string>();
+
+        slotsName = ClanManager.Instance.VikingSlotsToColor;
+
+        // Only the slots listed by ClanManager are tinted. Names the skeleton lacks give null and
+        // are skipped.
+        foreach (var slot in slotsName)
+        {
+            var characterSlot = animation.Skeleton.FindSlot(slot);
+            characterSlot?.SetColor(color);
+        }
+    }
+}

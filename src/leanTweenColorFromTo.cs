@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+
+public class LeanTweenColorFromTo : LeanTweenExtBase
+{
+    public Color colorFrom;
+    public Color colorTo;
+    public float time;
+    public LeanTweenType tweenType;
+    public bool changeTextColor;
+
+    public Image colorObject;
+    public SpriteRenderer spriteRenderer;
+
+    /// <summary>
+    /// Snaps to colorFrom before tweening. The sprite renderer is used only when no Image is set.
+    /// </summary>
+    public void OnEnable()
+    {
+        if (colorObject == null)
+        {
+            spriteRenderer.color = colorFrom;
+        }
+        else
+        {
+            colorObject.color = colorFrom;
+        }
+
+        if (useAtStart) TweenColor();
+    }
+
+    protected override void Act(EventActionArgs args = null)
+    {
+        TweenColor();
+    }
+
+    public LTDescr TweenColor()
+    {
+        // Prefers the sprite renderer's object and falls back to the Image's object. The tween
+        // starts from the current colour, which OnEnable has set to colorFrom.
+        GameObject gameObject = spriteRenderer != null ? spriteRenderer.gameObject : null;
+        if (gameObject == null) gameObject = colorObject.gameObject;
+
+        return LeanTween.color(gameObject, colorTo, time)
+                        .setIgnoreTimeScale(UseUnscaledTime)
+                        .setEase(tweenType);
+    }
+}
