@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine.AsyncOperation: a scene load that completes at the end of a frame.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public float progress => isDone ? 1f : 0f;
+        public bool allowSceneActivation { get; set; } = true;
+
+        internal IEnumerator Wait()
+        {
+            while (!isDone)
+            {
+                yield return null;
+            }
+        }
+    }
+}
