@@ -21,7 +21,8 @@ public enum VikingSex
 {
     other,
     male,
-    female
+    female,
+    any
 }
 
 public enum AttachmentChngeAction
@@ -232,6 +233,7 @@ public enum ProjectileEvents
 public enum RegionName
 {
     None = 0, // Not possible to set it in inspector, won't show in available option
+    INVALID = 0,
 
     /// <summary>
     /// Each region is its own bit, so regions can be combined in an int mask. DesertHard is 1

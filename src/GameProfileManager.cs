@@ -288,7 +288,7 @@ public class GameProfileManager : MonoBehaviour
             if (!saveSkills)
             {
                 player.skills.Clear();
-                player.stats = new Stats();
+                player.stats = new MideRel.Stats();
             }
         }
     }

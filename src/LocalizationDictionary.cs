@@ -5,11 +5,6 @@ using System.Collections.Generic;
 using TMPro;
 using System.Linq;
 
-public interface IHaveTranslation
-{
-    void UpdateLocalization();
-}
-
 public class LocalizationDictionary : MonoBehaviour
 {
     [SerializeField]

@@ -70,7 +70,7 @@ public class MapPlayerAvatar : MonoBehaviour
 				{
 					AttachmentChangeDefinition att = lvlDef.OnLevelGained[j];
 
-					if (att.Action == AttachmentChangeDefinition.AttachmentChangeType.Enable)
+					if (att.Action == AttachmentChngeAction.TurnOn)
 					{
 						skeleton.skeleton.SetAttachment(att.SlotName, att.AttachmentName);
 					}

@@ -21,7 +21,7 @@ public class StatsIconsLightsUp : MonoBehaviour
     /// <summary>
     /// All icons are hidden first, so only stats above zero end up lit.
     /// </summary>
-    public void LightUpStatIcon(Stats stats)
+    public void LightUpStatIcon(MideRel.Stats stats)
     {
         attack.SetActive(false);
         def.SetActive(false);
@@ -41,7 +41,7 @@ public class StatsIconsLightsUp : MonoBehaviour
             spirit.SetActive(true);
     }
 
-    public void UpdateStats(Stats stats)
+    public void UpdateStats(MideRel.Stats stats)
     {
         attackSummary.text = stats.attack.ToString();
         hpSummary.text = stats.hp.ToString();

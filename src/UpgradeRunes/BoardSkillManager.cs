@@ -50,7 +50,7 @@ namespace UpgradeRunes
             block = firstPickSkill.CalculateSkill(block);
             block = countMovesSkill.CalculateSkill(block);
             block = moreStatsSkill.CalculateSkill(block);
-            Stats cd = block.ToStats(); 
+            MideRel.Stats cd = block.ToStats(); 
             // ToStats gives nothing for Empty, so this line is the only way an Empty rune adds
             // stats.
             if (block.type == BlockType.Empty && statForEmptyRune.PlayerHasSkill) 
@@ -79,7 +79,7 @@ namespace UpgradeRunes
             currentStrengthLevel += countMovesSkill.GetDesc(b);
             currentStrengthLevel += moreStatsSkill.GetDesc(b);
             Block ad = new Block(0, b.type, currentStrengthLevel);
-            Stats cd = ad.ToStats();
+            MideRel.Stats cd = ad.ToStats();
             if (ad.type == BlockType.Empty && statForEmptyRune.PlayerHasSkill) 
                 cd += ad.strength + statForEmptyRune.Strength();
             cd += neighbourStatSkill.GetValue(tile);
@@ -97,7 +97,7 @@ namespace UpgradeRunes
 
         public void LightUpStatIcon()
         {
-            statsIcon.LightUpStatIcon(new Stats());
+            statsIcon.LightUpStatIcon(new MideRel.Stats());
         }
 
         public void UpdateStats()
@@ -283,9 +283,9 @@ namespace UpgradeRunes
         [SerializeField]
         SkillRuneDefinition skill;
 
-        public Stats GetValue(TileScript tile)
+        public MideRel.Stats GetValue(TileScript tile)
         {
-            Stats stats = new Stats();
+            MideRel.Stats stats = new MideRel.Stats();
             if (player.profile.skills.Contains(skill.Name))
             {
                 foreach(var i in tile.neighbours)

@@ -8,6 +8,8 @@ namespace UnityEngine
     {
         public static bool isPlaying => true;
 
+        public static SystemLanguage systemLanguage => SystemLanguage.English;
+
         /// <summary>The folder named by GAME_DATA_PATH, else "save" under the working directory.</summary>
         public static string persistentDataPath
         {

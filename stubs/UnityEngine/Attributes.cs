@@ -6,7 +6,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 
     public class PropertyAttribute : Attribute { }
@@ -45,6 +44,11 @@ namespace UnityEngine
     }
 
     public sealed class ExecuteInEditMode : Attribute { }
+
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+    }
 
     public sealed class CreateAssetMenuAttribute : Attribute
     {

@@ -84,6 +84,8 @@ namespace UnityEngine
             return _parent == null ? local : _parent.TransformPoint(local);
         }
 
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (_parent != null)

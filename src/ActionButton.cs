@@ -1,0 +1,11 @@
+/// <summary>
+/// The attack buttons a combo step is fed with.
+/// </summary>
+public enum ActionButton
+{
+    A,
+    B,
+    X,
+    Y,
+    Ulti
+}

@@ -1,0 +1,9 @@
+namespace SafeArea
+{
+    /// <summary>
+    /// A console safe area that SafeAreaGame shows.
+    /// </summary>
+    public class SafeAreaDefinition
+    {
+    }
+}
