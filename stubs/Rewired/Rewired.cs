@@ -253,9 +253,13 @@ namespace Rewired
         }
     }
 
-    /// <summary>The input manager object the game's prefab holds.</summary>
+    /// <summary>The input manager object the game's prefab holds; it outlives scene loads, as Rewired's does.</summary>
     public class InputManager : MonoBehaviour
     {
+        private void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
     }
 }
 

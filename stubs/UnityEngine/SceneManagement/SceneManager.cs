@@ -10,6 +10,12 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
+
+        /// <summary>The scene's root objects, not those kept by DontDestroyOnLoad.</summary>
+        public GameObject[] GetRootGameObjects()
+        {
+            return EngineLoop.Roots.Where(r => !r._dontDestroyOnLoad).ToArray();
+        }
     }
 
     public static class SceneManager

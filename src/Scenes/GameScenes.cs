@@ -1,0 +1,17 @@
+using UnityEngine.SceneManagement;
+
+namespace Scenes
+{
+    /// <summary>
+    /// The game's scenes, built in code and registered under their names.
+    /// </summary>
+    public static class GameScenes
+    {
+        public const string Menu = "Menu";
+
+        public static void RegisterAll()
+        {
+            SceneManager.RegisterScene(Menu, MenuScene.Build);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using Scenes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty engine, a fresh save folder and the game's scenes registered, and drives
+/// frames through the same loop as the host.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string SaveFolder;
+
+    protected GameTest()
+    {
+        EngineLoop.Reset();
+        SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", SaveFolder);
+        UnityEngine.Random.InitState(1);
+        GameScenes.RegisterAll();
+    }
+
+    protected static void Frames(int count = 1)
+    {
+        EngineLoop.RunFrames(count);
+    }
+
+    protected static void Load(string scene, int frames = 1)
+    {
+        SceneManager.LoadScene(scene);
+        Frames(frames);
+    }
+
+    public virtual void Dispose()
+    {
+        EngineLoop.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+        if (Directory.Exists(SaveFolder))
+        {
+            Directory.Delete(SaveFolder, true);
+        }
+    }
+}
