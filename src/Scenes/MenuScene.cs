@@ -11,6 +11,7 @@ namespace Scenes
     {
         public static void Build()
         {
+            LocalizationAssets.Build();
             new GameObject("SteamManager").AddComponent<SteamManager>();
 
             var inputManagerPrefab = EngineLoop.CreatePrefab("Rewired Input Manager");
