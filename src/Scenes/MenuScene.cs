@@ -18,6 +18,7 @@ namespace Scenes
             new GameObject("MakeSureRewiredInputExists").AddComponent<MakeSureRewiredInputExists>().InputManagerPrefab = inputManagerPrefab;
 
             new GameObject("EventSystem").AddComponent<EventSystem>();
+            MenuPool.Build();
         }
     }
 }
