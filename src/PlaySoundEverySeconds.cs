@@ -8,9 +8,9 @@ public class PlaySoundEverySeconds:MonoBehaviour{
 	private float _timeSinceLastSound;
 
 	private void Start(){
-		// The list is filled with every SoundEffect under this object, including one on this
-		// object itself, whatever AddChildrenSounds says.
-		GetComponentsInChildren(Sounds);
+		// With AddChildrenSounds the list is filled with every SoundEffect under this object,
+		// including one on this object itself.
+		if(AddChildrenSounds)GetComponentsInChildren(Sounds);
 		_timeSinceLastSound=Seconds.RandomValue;
 	}
 

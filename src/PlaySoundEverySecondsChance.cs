@@ -9,7 +9,7 @@ public class PlaySoundEverySecondsChance:MonoBehaviour{
 	private float _timeSinceLastSound;
 
 	private void Start(){
-		GetComponentsInChildren(Sounds);
+		if(AddChildrenSounds)GetComponentsInChildren(Sounds);
 		_timeSinceLastSound=Seconds.RandomValue;
 	}
 
