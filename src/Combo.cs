@@ -158,13 +158,13 @@ public class Combo {
 			}
 		}
 		if(lockToFirstStep){
-			ResetToFirstStep();
-			// With a lock, the reset has already happened, so a playing animation still blocks the
-			// step after the reset.
+			// With a lock, a playing animation refuses the press before the reset, so the combo
+			// keeps its step.
 			if(!ignoreAnimation&&_isAnimationPlaying){
 				failedBecauseNoStamina=false;
 				return null;
 			}
+			ResetToFirstStep();
 		}else{
 			GoToNextStep();
 		}

@@ -66,8 +66,8 @@ public class ComboManager{
 			var step=_combos[i].FeedAction(action, out stepFailedBecauseNoStamina,lockToFirstStep, conditionManager, staminaManager, ignoreAnimation);
 
 			if(step!=null){
-				// A shorter step from a later combo breaks that combo.
-				if(longestStep!=null&&longestStep.ComboIndex>step.ComboIndex){
+				// A shorter or equal step from a later combo breaks that combo.
+				if(longestStep!=null&&longestStep.ComboIndex>=step.ComboIndex){
 					_combos[i].BreakCombo();
 					continue;
 				}if(longestStep!=null&&step.ComboIndex>longestStep.ComboIndex){
