@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: the frame loop the host and the tests drive, the lifecycle messages,
-// end-of-frame destruction and scene loads, and the serialized-field copy behind Instantiate.
+// the canvas rebuild, end-of-frame destruction and scene loads, and the serialized-field copy behind Instantiate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,6 +48,7 @@ namespace UnityEngine
             RunMessage("Update");
             ResumeCoroutines(false);
             RunMessage("LateUpdate");
+            UI.CanvasUpdateRegistry.PerformUpdate();
             ResumeCoroutines(true);
             ProcessDestroyQueue();
             SceneManager.ProcessPendingLoad();

@@ -250,7 +250,7 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>Elements queued for a rebuild; PerformUpdate runs Rebuild(PreRender) on each, as the canvas does before drawing.</summary>
+    /// <summary>Elements queued for a rebuild; each frame PerformUpdate runs Rebuild(PreRender) on each live one, as the canvas does before drawing.</summary>
     public static class CanvasUpdateRegistry
     {
         private static readonly List<ICanvasElement> _queue = new List<ICanvasElement>();
@@ -274,6 +274,10 @@ namespace UnityEngine.UI
             _queue.Clear();
             foreach (var e in list)
             {
+                if (e is Object o && o == null)
+                {
+                    continue;
+                }
                 e.Rebuild(CanvasUpdate.PreRender);
             }
         }
