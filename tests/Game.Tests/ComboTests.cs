@@ -96,7 +96,7 @@ public class ComboTests : GameTest
         skeleton.state.SetAnimation(0, "a1", false);
         for (int i = 0; i < 15; i++)
         {
-            EngineLoop.RunFrame();
+            Frames(1);
             manager.Update(Time.deltaTime, 0, skeleton.state.GetCurrent(0));
         }
         Assert.Single(opened);
