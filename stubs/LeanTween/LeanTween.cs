@@ -123,9 +123,36 @@ public class LTDescr
             case Kind.Scale: from = tr.localScale; break;
             case Kind.Rotate: from = tr.eulerAngles; break;
             case Kind.RotateLocal: from = tr.localEulerAngles; break;
-            case Kind.Color: fromColor = target.GetComponent<SpriteRenderer>().color; break;
+            case Kind.Color: fromColor = SpriteColor; break;
             case Kind.UIColor:
             case Kind.TextColor: fromColor = ((Graphic)uiTarget).color; break;
+        }
+    }
+
+    /// <summary>The colour of the target's sprite, or else of its UI graphic.</summary>
+    private Color SpriteColor
+    {
+        get
+        {
+            var sprite = target.GetComponent<SpriteRenderer>();
+            if (sprite != null)
+            {
+                return sprite.color;
+            }
+            var graphic = target.GetComponent<Graphic>();
+            return graphic != null ? graphic.color : Color.white;
+        }
+        set
+        {
+            var sprite = target.GetComponent<SpriteRenderer>();
+            if (sprite != null)
+            {
+                sprite.color = value;
+            }
+            else if (target.GetComponent<Graphic>() != null)
+            {
+                target.GetComponent<Graphic>().color = value;
+            }
         }
     }
 
@@ -145,7 +172,7 @@ public class LTDescr
             case Kind.Scale: tr.localScale = v; break;
             case Kind.Rotate: tr.eulerAngles = v; break;
             case Kind.RotateLocal: tr.localEulerAngles = v; break;
-            case Kind.Color: target.GetComponent<SpriteRenderer>().color = c; break;
+            case Kind.Color: SpriteColor = c; break;
             case Kind.UIColor:
             case Kind.TextColor: ((Graphic)uiTarget).color = c; break;
             case Kind.Float: onUpdateFloat?.Invoke(from.x + (to.x - from.x) * e); return;
