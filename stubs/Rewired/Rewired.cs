@@ -1,6 +1,7 @@
 // Stand-in for Rewired: the players the host configures, each with a keyboard controller, whose buttons are
 // pressed by the host's input for one frame. Actions are found by id, or by name from the
 // [Rewired.Dev.ActionIdFieldInfo] attributes on RewiredConsts.Action (friendly name or constant name).
+// Joysticks plugged in with ReInput.Connect/Disconnect raise the controller events and vibrate for their duration.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -66,24 +67,35 @@ namespace Rewired
     public class Joystick : Controller
     {
         private readonly float[] _motors;
+        private readonly float[] _motorsUntil;
+        private readonly object _extension;
 
-        public Joystick(int id, string name, int motorCount) : base(id, ControllerType.Joystick, name)
+        /// <summary>A pad with the given vibration motors; extension is its controller extension (a DualShock4Extension), if any.</summary>
+        public Joystick(int id, string name, int motorCount, object extension = null) : base(id, ControllerType.Joystick, name)
         {
             _motors = new float[motorCount];
+            _motorsUntil = new float[motorCount];
+            _extension = extension;
         }
 
         public bool supportsVibration => _motors.Length > 0;
         public int vibrationMotorCount => _motors.Length;
         public CalibrationMap calibrationMap { get; } = new CalibrationMap();
 
-        public float GetVibration(int motorIndex) => _motors[motorIndex];
+        /// <summary>The motor's level while its duration runs (unscaled time; a duration of 0 runs until changed).</summary>
+        public float GetVibration(int motorIndex) => Time.unscaledTime < _motorsUntil[motorIndex] ? _motors[motorIndex] : 0f;
 
         public void SetVibration(int motorIndex, float motorLevel, float duration, bool stopOtherMotors)
         {
+            if (stopOtherMotors)
+            {
+                Array.Clear(_motorsUntil, 0, _motorsUntil.Length);
+            }
             _motors[motorIndex] = motorLevel;
+            _motorsUntil[motorIndex] = duration > 0 ? Time.unscaledTime + duration : float.MaxValue;
         }
 
-        public T GetExtension<T>() where T : class => null;
+        public T GetExtension<T>() where T : class => _extension as T;
     }
 
     public class Player
@@ -127,11 +139,12 @@ namespace Rewired
 
         public class ControllerHelper
         {
-            private readonly Controller _keyboard;
+            internal readonly Controller _keyboard;
+            internal Controller _lastActive;
 
             internal ControllerHelper(Controller keyboard)
             {
-                _keyboard = keyboard;
+                _keyboard = _lastActive = keyboard;
                 maps = new MapHelper();
             }
 
@@ -139,7 +152,7 @@ namespace Rewired
             public IList<Joystick> Joysticks { get; } = new List<Joystick>();
             public MapHelper maps { get; }
 
-            public Controller GetLastActiveController() => _keyboard;
+            public Controller GetLastActiveController() => _lastActive;
 
             public class MapHelper
             {
@@ -212,6 +225,27 @@ namespace Rewired
             return actionId;
         }
 
+        /// <summary>A joystick is plugged in and given to the player, whose last active controller it becomes.</summary>
+        public static void Connect(Player player, Joystick joystick)
+        {
+            player.controllers.Joysticks.Add(joystick);
+            player.controllers._lastActive = joystick;
+            ControllerConnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(joystick.name, joystick.id, joystick.type));
+        }
+
+        /// <summary>The joystick is unplugged: the pre-disconnect event, its removal, then the disconnect event.</summary>
+        public static void Disconnect(Player player, Joystick joystick)
+        {
+            var args = new ControllerStatusChangedEventArgs(joystick.name, joystick.id, joystick.type);
+            ControllerPreDisconnectEvent?.Invoke(args);
+            player.controllers.Joysticks.Remove(joystick);
+            if (player.controllers._lastActive == joystick)
+            {
+                player.controllers._lastActive = player.controllers._keyboard;
+            }
+            ControllerDisconnectedEvent?.Invoke(args);
+        }
+
         private static void EnsurePlayers()
         {
             while (_players.Count < _playerCount)
@@ -247,7 +281,9 @@ namespace Rewired
                 get
                 {
                     EnsurePlayers();
-                    return _players.ConvertAll(p => p.controllers.GetLastActiveController());
+                    var all = _players.ConvertAll(p => p.controllers._keyboard);
+                    _players.ForEach(p => all.AddRange(p.controllers.Joysticks));
+                    return all;
                 }
             }
         }

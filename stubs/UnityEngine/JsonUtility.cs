@@ -244,6 +244,11 @@ namespace UnityEngine
             }
             if (type.IsPrimitive || type == typeof(decimal))
             {
+                // Whole numbers are read as such: a long past 2^53 would lose digits through a double.
+                if (value.TryGetInt64(out var whole))
+                {
+                    return Convert.ChangeType(whole, type, CultureInfo.InvariantCulture);
+                }
                 return Convert.ChangeType(value.GetDouble(), type, CultureInfo.InvariantCulture);
             }
             if (type.IsArray || IsList(type))
