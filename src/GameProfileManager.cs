@@ -42,9 +42,7 @@ public class GameProfileManager : MonoBehaviour
 
     void Awake()
     {
-        // new Guid() is Guid.Empty (all zero bits), so sessionId is the same value every session
-        // unless it is assigned elsewhere.
-        sessionId = new Guid();
+        sessionId = Guid.NewGuid();
     }
 
     public void DestroyManager()

@@ -8,10 +8,12 @@ namespace Scenes
     public static class GameScenes
     {
         public const string Menu = "Menu";
+        public const string Loading = "Loading";
 
         public static void RegisterAll()
         {
             SceneManager.RegisterScene(Menu, MenuScene.Build);
+            SceneManager.RegisterScene(Loading, () => new UnityEngine.GameObject(Loading).AddComponent<LoadingScreen>());
         }
     }
 }

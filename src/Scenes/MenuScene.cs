@@ -20,6 +20,8 @@ namespace Scenes
 
             new GameObject("EventSystem").AddComponent<EventSystem>();
             MenuPool.Build();
+            ClanAssets.Build();
+            ProfileAssets.Build();
         }
     }
 }
