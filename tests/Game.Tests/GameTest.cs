@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Rewired;
 using Scenes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,6 +22,7 @@ public abstract class GameTest : IDisposable
         SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", SaveFolder);
         UnityEngine.Random.InitState(1);
+        ReInput.Configure(1);
         GameScenes.RegisterAll();
     }
 
@@ -33,6 +35,23 @@ public abstract class GameTest : IDisposable
     {
         SceneManager.LoadScene(scene);
         Frames(frames);
+    }
+
+    /// <summary>Runs the action and returns what it logged.</summary>
+    protected static string Logged(Action action)
+    {
+        var old = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
+        return log.ToString();
     }
 
     public virtual void Dispose()

@@ -10,23 +10,6 @@ public class LocalizationTests : GameTest
 {
     private static LocalizationDictionary Dictionary => LocalizationDictionary.I;
 
-    /// <summary>Runs the action and returns what it logged.</summary>
-    private static string Logged(Action action)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void MenuLoadsEnglishAsCurrentAndFallbackAndASecondDictionaryLogs()
     {
@@ -102,7 +85,7 @@ public class LocalizationTests : GameTest
     [Fact]
     public void ChangingLanguageUpdatesEveryRegisteredField()
     {
-        Load("Menu");
+        Load("Menu", 3); // the start has gone on to the Loading scene, which the labels then stay in
         var go = new GameObject("Labels");
         var text = go.AddComponent<Text>();
         go.AddComponent<RuntimeLocalizeField>().Key = "menu.yes";
