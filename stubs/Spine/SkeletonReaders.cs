@@ -104,6 +104,8 @@ namespace Spine
                     data.Animations.Add(new Animation(pair.Key, Float((Dictionary<string, object>)pair.Value, "duration", 0)));
                 }
             }
+            // As the runtime's reader, the skin list is trimmed: Skins.Items holds exactly the skins.
+            Array.Resize(ref data.Skins.Items, data.Skins.Count);
             return data;
         }
 
@@ -158,6 +160,7 @@ namespace Spine
                 {
                     data.Animations.Add(new Animation(reader.ReadString(), reader.ReadSingle()));
                 }
+                Array.Resize(ref data.Skins.Items, data.Skins.Count);
                 return data;
             }
         }

@@ -68,6 +68,7 @@ namespace UnityEngine
     {
         public float startWidth = 1;
         public float endWidth = 1;
+        [SerializeField]
         private Vector3[] _positions = new Vector3[0];
 
         public int positionCount
