@@ -358,13 +358,11 @@ public class BackgroundManager : MonoBehaviour
             _positonAtWhichBackgroundSwitchShouldHappen = _positonAtWhichBackgroundSwitchShouldHappen_BackStack.Pop();
             _worldSwitchPosition = _worldSwitchPosition_BackStack.Pop();
 
-            // Once the stack is empty the layer is back to its starting layout, so the switch
-            // points are rebuilt from the starting position rather than stepped back.
+            // Once the stack is empty the layer is back to its starting layout; the popped switch
+            // points already are the starting ones.
             if (_previousIndexStack.Count == 0)
             {
                 _backgroundPosition = _backgroundPosition_Starting;
-
-                InitStartingSwitchPositions(_backgroundPosition_Starting);
             }
             else
             {

@@ -67,7 +67,7 @@ public abstract class EventAction : MonoBehaviour, ISerializationCallbackReceive
 
         // The value is read once because each read of a range or curve can yield a different
         // number.
-        var delay = NewDelay;
+        float delay = NewDelay;
         if (delay > 0)
         {
             StartCoroutine(DelayedInvoke(args, delay));

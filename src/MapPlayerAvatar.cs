@@ -93,9 +93,9 @@ public class MapPlayerAvatar : MonoBehaviour
 		if (skinName == null || skinName == string.Empty)
 		{
 			Spine.Skin[] skins = skeleton.skeletonDataAsset.GetSkeletonData(true).Skins.Items;
-			// Random.Range with ints excludes the upper bound, so this picks from index 1 to
-			// Length - 2. It needs at least three skins or the range is empty.
-			Spine.Skin randomSkin = skins[UnityEngine.Random.Range(1, skins.Length - 1)];
+			// Random.Range with ints excludes the upper bound, so this picks any skin but the
+			// default one at index 0.
+			Spine.Skin randomSkin = skins[UnityEngine.Random.Range(1, skins.Length)];
 			skinName = randomSkin.Name;
 		}
 		skeleton.skeleton.SetSkin(skinName);
