@@ -52,7 +52,7 @@ namespace Scenes
             pool.AdditionalPools = new[] { sounds };
         }
 
-        static SkeletonDataAsset SkeletonAsset(string name, string json)
+        internal static SkeletonDataAsset SkeletonAsset(string name, string json)
         {
             var asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
             asset.name = name + "_SkeletonData";

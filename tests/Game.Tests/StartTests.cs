@@ -28,9 +28,8 @@ public class StartTests : GameTest
         Assert.Contains("New game profile GameSlot1", log);
         Assert.Contains("Loading scene Map", log);
         Assert.Contains("Loading screen loads Map", log);
-        Assert.Contains("Error: Scene 'Map' couldn't be loaded", log);
         Assert.Equal("Map", CustomSceneManager.levelToLoadWithLoading);
-        Assert.Equal(GameScenes.Loading, SceneManager.GetActiveScene().name);
+        Assert.Equal("Map", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -83,7 +82,7 @@ public class StartTests : GameTest
     [Fact]
     public void DemoEndScreenSwapsItsObjectsAndAnyButtonAfterTheDelayGoesBackToMenu()
     {
-        Load(GameScenes.Menu, 3);
+        Load(GameScenes.Menu, 5);
         Profiles.gameProfile.storyStatuses.Add(StoryStatus.DemoIsOver);
         var shown = new GameObject("The end");
         var hidden = new GameObject("Map hint");
@@ -93,14 +92,14 @@ public class StartTests : GameTest
         screen.objectsToDisable = new[] { hidden };
         screen.buttonDelay = 0.5f;
 
-        ReInput.Press(0, "ActionA", false);
+        ReInput.Press(0, "UICancel", false);
         Frames(1);
         Assert.True(shown.activeSelf);
         Assert.False(hidden.activeSelf);
         Assert.Equal("Map", CustomSceneManager.levelToLoadWithLoading);
 
         Frames(30);
-        ReInput.Press(0, "ActionA", false);
+        ReInput.Press(0, "UICancel", false);
         Frames(1);
         Assert.Equal("Menu", CustomSceneManager.levelToLoadWithLoading);
         Frames(1);

@@ -1,0 +1,231 @@
+using System.Linq;
+using Com.LuisPedroFonseca.ProCamera2D;
+using GameGlobals;
+using MideRel;
+using Rewired;
+using RogulikeMap;
+using Scenes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The map as the start reaches it: Menu, the start, Loading, then Map; the party driven by input.
+/// </summary>
+public class MapTests : GameTest
+{
+    private static MapManager Map => MapManager.Instance;
+    private static MapPlayerManager Party => Map.playerManager;
+    private static GameProfile Game => GameProfileManager.Instance.gameProfile;
+    private static string Scene => SceneManager.GetActiveScene().name;
+
+    private static void ToMap()
+    {
+        Load(GameScenes.Menu, 3);
+        Frames(5);
+        Assert.Equal(MapScene.Map, Scene);
+    }
+
+    /// <summary>Back on the map from a level where the first player collected this much glory.</summary>
+    private static void BackToMap(int glory = 0)
+    {
+        LobbyPlayersManager.Instance.LobbyPlayers[0].profile.levelStatistics.collectedGlorry = glory;
+        CustomSceneManager.LoadWithLoading(MapScene.Map);
+        Frames(5);
+    }
+
+    private static void Press(string action, bool negative = false, int frames = 0)
+    {
+        ReInput.Press(0, action, negative);
+        Frames(1 + frames);
+    }
+
+    /// <summary>Presses the direction from the party's point to its neighbour and waits out the walk.</summary>
+    private static void Step(MapPoint to)
+    {
+        var from = Party.currentPoint;
+        Press(from.up == to || from.down == to ? "MovementY" : "MovementX", from.down == to || from.left == to, 60);
+    }
+
+    private static MapPoint[] Neighbours(MapPoint point) => new[] { point.up, point.down, point.left, point.right }.Where(p => p != null).ToArray();
+
+    [Fact]
+    public void ASeededMapHasItsPointsAndLevelsInOrder()
+    {
+        var log = Logged(ToMap);
+
+        var world = Map.worldDefinition;
+        var points = Map.GeneratedDunegon.Values.ToList();
+        Assert.Contains("Generating new map, name: World1 (desired: World1)", log);
+        Assert.Equal(9 + 1 + 1, points.Count);
+        Assert.Same(world.tileZeroLevel, Map.GeneratedDunegon[Vector2.zero].level);
+        Assert.Same(world.EndingLevels[0], points.Last().level);
+        Assert.Equal(points.Count, points.Select(p => p.level.LevelId).Distinct().Count());
+        Assert.Single(points, p => world.SpecialLevels.Contains(p.level));
+        var order = string.Concat(points.Where(p => !p.isSpecial).Select(p => world.EasyLevels.Contains(p.level) ? 'E' : world.StandardLevels.Contains(p.level) ? 'S' : 'H'));
+        Assert.Equal("EEESSSHH", order);
+        Assert.Single(Neighbours(Map.GeneratedDunegon[Vector2.zero]));
+        Assert.Equal(points.Count, Game.GetWorld().map.mapPoints.Count);
+        Assert.True(Game.GetWorld().map.Generated);
+    }
+
+    [Fact]
+    public void AMoveOnArrivalVisitsThePoint()
+    {
+        ToMap();
+        var next = Neighbours(Party.currentPoint)[0];
+        Assert.False(next.visited);
+
+        Press(Party.currentPoint.down == next ? "MovementY" : "MovementX", Party.currentPoint.down == next || Party.currentPoint.left == next);
+        Assert.Null(Party.currentPoint);
+        Frames(60);
+
+        Assert.Same(next, Party.currentPoint);
+        Assert.True(next.visited && next.fogRemoved && next.FogCenter.activeSelf);
+        Assert.Equal((Vector2)next.encounter.transform.position, (Vector2)Party.Valkyries[0].transform.position);
+        Assert.Equal("idle", Party.Valkyries[0].skeleton.AnimationName);
+    }
+
+    [Fact]
+    public void AMoveToAPointNotYetReachableIsRefused()
+    {
+        ToMap();
+        var origin = Party.currentPoint;
+        var next = Neighbours(origin)[0];
+        Step(next);
+        var position = Party.Valkyries[0].transform.position;
+
+        Step(Neighbours(next).First(p => p != origin));
+
+        Assert.Same(next, Party.currentPoint);
+        Assert.Equal(position, Party.Valkyries[0].transform.position);
+        Step(origin);
+        Assert.Same(origin, Party.currentPoint);
+    }
+
+    [Fact]
+    public void EnteringALevelLoadsItsSceneThroughLoading()
+    {
+        ToMap();
+        var next = Neighbours(Party.currentPoint)[0];
+        Step(next);
+
+        var log = Logged(() => Press("ActionA", false, 40));
+
+        Assert.Contains("Loading scene " + next.level.startingLevel.SceneName, log);
+        Assert.Equal(next.level.startingLevel.SceneName, Scene);
+        Assert.Equal(next.level.levelClass.ToString(), Game.currentLevelClass);
+        Assert.Equal((Vector2)next.transform.position, Game.GetWorld().map.charPosition);
+    }
+
+    [Fact]
+    public void AStoredMapIsRestoredEqualOnTheWayBack()
+    {
+        ToMap();
+        var next = Neighbours(Party.currentPoint)[0];
+        Step(next);
+        Press("ActionA", false, 40);
+        var stored = JsonUtility.ToJson(Game.GetWorld().map);
+
+        var log = Logged(() => BackToMap());
+
+        Assert.Contains("Loading map from save file", log);
+        Assert.Equal(stored, JsonUtility.ToJson(Map.Serialize()));
+        Assert.Equal((Vector2)next.transform.position, (Vector2)Party.currentPoint.transform.position);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void APendingUpgradeAsksWhetherToEnterTheLevelOrUpgrade(bool enter)
+    {
+        ToMap();
+        BackToMap(8000);
+        Assert.True(Game.thereIsLevelToUpgrade);
+
+        Press("ActionA", false, 15);
+        Assert.True(Party.messageBox.panel.activeSelf);
+        Assert.Equal(LocalizationDictionary.I.Get("menu.map.pendingUpgrade"), Party.messageBox.label.text);
+        Assert.Equal("Upgrade", Party.messageBox.noButton.label.text);
+        if (enter)
+        {
+            Press("UIHorizontal", true);
+        }
+        var log = Logged(() => Press("UISubmit", false, 40));
+
+        Assert.Contains(enter ? "Loading scene Level_Village" : "Loading scene Upgrade", log);
+        Assert.Equal(enter ? "Level_Village" : MapScene.Map, Scene);
+    }
+
+    [Fact]
+    public void GloryReachingAMilestoneRaisesTheValkyrieLevel()
+    {
+        ToMap();
+        BackToMap(9000);
+        var bar = Object.FindObjectOfType<MapExpSlider>();
+        Frames(80);
+        Assert.Equal(0, Game.valkyrieLevel);
+
+        Frames(70);
+
+        Assert.Equal(1, Game.valkyrieLevel);
+        Assert.Equal(1, Game.levelsToUpgrade);
+        Assert.Equal(9000, Game.expSliderValue);
+        Assert.Equal("9,000/20,500", bar.expLabel.text);
+        Assert.Equal(0, LobbyPlayersManager.Instance.LobbyPlayers[0].profile.levelStatistics.collectedGlorry);
+        Assert.Contains("Loading scene Upgrade", Logged(() => Press("Start", false, 40)));
+    }
+
+    [Fact]
+    public void ParallaxTilesStepForwardAndBackAtTheSameSwitchPoints()
+    {
+        ToMap();
+        ProCamera2D.Instance.RemoveAllCameraTargets();
+        var tiles = GameObject.Find("BackgroundLevel1").transform;
+        float FirstTileAfterCameraAt(float x)
+        {
+            Camera.main.transform.position = new Vector3(x, 0, -10);
+            Frames(2);
+            return tiles.GetChild(0).localPosition.x;
+        }
+
+        Assert.Equal(20, FirstTileAfterCameraAt(16));
+        Assert.Equal(0, FirstTileAfterCameraAt(4));
+        Assert.Equal(10, tiles.GetChild(1).localPosition.x);
+        Assert.Equal(0, FirstTileAfterCameraAt(14));
+        Assert.Equal(20, FirstTileAfterCameraAt(16));
+    }
+
+    [Fact]
+    public void ValkyriesWithoutASkinTakeAnyButTheDefaultOne()
+    {
+        ReInput.Configure(4);
+        ToMap();
+        var skins = Party.Valkyries.Select(v => v.skeleton.skeleton.Skin.Name).ToList();
+        for (int i = 0; i < 4; i++)
+        {
+            BackToMap();
+            skins.AddRange(Party.Valkyries.Select(v => v.skeleton.skeleton.Skin.Name));
+        }
+
+        Assert.DoesNotContain("default", skins);
+        Assert.Contains("red", skins);
+    }
+
+    [Fact]
+    public void AColourTweenWithACurveDelayWaitsTheDelayItChecked()
+    {
+        var fade = new GameObject("Fade", typeof(SpriteRenderer)).AddComponent<LeanTweenColor>();
+        fade.useAtStart = false;
+        fade.colorObj = fade.gameObject;
+        fade.colorTo = Color.black;
+        fade.time = 0.1f;
+        fade.NewDelay = new FloatOptionalRange { UseCurve = true, Curve = new AnimationCurve(new Keyframe(0, 0.5f), new Keyframe(1, 0)), CurveStepEachUse = 1 };
+
+        fade.Invoke();
+        Frames(20);
+        Assert.Equal(Color.white, fade.GetComponent<SpriteRenderer>().color);
+        Frames(20);
+        Assert.Equal(Color.black, fade.GetComponent<SpriteRenderer>().color);
+    }
+}
