@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.UI's graphics: Graphic, MaskableGraphic, Text, Image, Mask, Canvas and the
-// mesh-effect and registry internals the game's own graphics override and call. Nothing is drawn.
+// mesh-effect and registry internals the game's own graphics override and call, and Selectable/Button with
+// explicit navigation. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -418,9 +419,28 @@ namespace UnityEngine.UI
     {
     }
 
+    /// <summary>Explicit navigation only: Unity's automatic modes search by layout, which is not simulated.</summary>
+    public struct Navigation
+    {
+        public enum Mode
+        {
+            None = 0,
+            Explicit = 4
+        }
+
+        public Mode mode { get; set; }
+        public Selectable selectOnLeft { get; set; }
+        public Selectable selectOnRight { get; set; }
+    }
+
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
+        public Navigation navigation;
+
+        public Selectable FindSelectableOnLeft() => navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnLeft : null;
+
+        public Selectable FindSelectableOnRight() => navigation.mode == Navigation.Mode.Explicit ? navigation.selectOnRight : null;
 
         public virtual void Select()
         {
