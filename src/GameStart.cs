@@ -41,6 +41,8 @@ public class GameStart : MonoBehaviour
             profile = new GameProfile(profileManager.slot1Name);
         }
         GameProfileManager.CreateGameProfileInstance(profile);
+        // The clan picked on the clan panel is kept in the global profile; the game plays with it.
+        ClanManager.Instance.SetClan(profileManager.globalProfile.selectedClan);
 
         // A Menu loaded again starts from an empty lobby, so each Rewired player joins once.
         LobbyPlayersManager.Instance.ClearLobbyPlayers();

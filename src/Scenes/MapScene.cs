@@ -100,6 +100,7 @@ namespace Scenes
             party.clanName = Label(party.clanMinipanel.transform, "ClanName", "", new Vector2(0, -60));
             party.changeClanButtons = new[] { Label(party.clanMinipanel.transform, "ClanLeft", "<", new Vector2(-80, 0)).gameObject, Label(party.clanMinipanel.transform, "ClanRight", ">", new Vector2(80, 0)).gameObject };
             party.ClanPanel = UI(canvas, "ClanPanel", Vector2.zero);
+            ClanPanelAssets.Build(party.ClanPanel, canvas);
             party.ClanPanel.SetActive(false);
 
             var box = UI(canvas, "MessageBox", Vector2.zero).AddComponent<MessageBox>();
@@ -191,14 +192,14 @@ namespace Scenes
             return rewired;
         }
 
-        static Text Label(Transform parent, string name, string text, Vector2 position)
+        internal static Text Label(Transform parent, string name, string text, Vector2 position)
         {
             var label = UI(parent, name, position).AddComponent<Text>();
             label.text = text;
             return label;
         }
 
-        static GameObject UI(Transform parent, string name, Vector2 position)
+        internal static GameObject UI(Transform parent, string name, Vector2 position)
         {
             var ui = new GameObject(name, typeof(RectTransform));
             ui.transform.SetParent(parent);
