@@ -99,7 +99,7 @@ public class SkillRuneData : ScriptableObject
         for(int i = 0; i < Runes.Count; ++i) {
             SkillRuneDefinition rune = Runes[i];
             if(rune.Prerequests.Count > 0 && rune.Prerequests[0].Name == name){
-                return rune.Prerequests[0];
+                return rune;
             }
         }
         return null;

@@ -54,7 +54,7 @@ public class SkillBoardHandler : TabHandler, IBoardTabs
 
         // Guards the index past the end, and also the -1 from an empty list, which would otherwise
         // throw.
-        if (_currentSkillSelect < _activeList.Count)
+        if (_currentSkillSelect >= 0 && _currentSkillSelect < _activeList.Count)
         {
             _activeList[_currentSkillSelect].rewiredButton.Select();
             UpdateDesc(_activeList[_currentSkillSelect].rewiredButton.customTag);
@@ -349,10 +349,11 @@ public class SkillBoardHandler : TabHandler, IBoardTabs
     {
         var rune = skillsDefinition.GetRuneByName(skillName);
 
-        // Only logs; the following lines then dereference the null rune.
+        // An unknown name (from an old save) is logged and gets no icon.
         if (rune == null)
         {
             Debug.LogError("Skill rune definition from save not found=" + skillName);
+            return;
         }
 
         var go = Instantiate(skillIcon, skillPanel, false);

@@ -14,6 +14,7 @@ namespace Scenes
         {
             SceneManager.RegisterScene(Menu, MenuScene.Build);
             SceneManager.RegisterScene(Loading, () => new UnityEngine.GameObject(Loading).AddComponent<LoadingScreen>());
+            SceneManager.RegisterScene(UpgradeScene.Name, UpgradeScene.Build);
         }
     }
 }
