@@ -15,6 +15,7 @@ namespace Scenes
             SceneManager.RegisterScene(Menu, MenuScene.Build);
             SceneManager.RegisterScene(Loading, () => new UnityEngine.GameObject(Loading).AddComponent<LoadingScreen>());
             MapScene.Register();
+            SceneManager.RegisterScene(UpgradeScene.Name, UpgradeScene.Build);
         }
     }
 }
