@@ -154,7 +154,7 @@ public class MapTests : GameTest
         var log = Logged(() => Press("UISubmit", false, 40));
 
         Assert.Contains(enter ? "Loading scene Level_Village" : "Loading scene Upgrade", log);
-        Assert.Equal(enter ? "Level_Village" : MapScene.Map, Scene);
+        Assert.Equal(enter ? "Level_Village" : UpgradeScene.Name, Scene);
     }
 
     [Fact]

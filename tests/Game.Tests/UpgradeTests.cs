@@ -8,8 +8,7 @@ using UpgradeRunes;
 using Xunit;
 
 /// <summary>
-/// The upgrade screen as the map opens it: the start makes the profile and lobby (then misses the
-/// Map, which is not in this branch), and the Upgrade scene is loaded with that lobby.
+/// The upgrade screen with the lobby the start makes; the board's random draws start from seed 1.
 /// </summary>
 public class UpgradeTests : GameTest
 {
@@ -21,6 +20,7 @@ public class UpgradeTests : GameTest
     {
         Load(GameScenes.Menu, 3);
         before?.Invoke(Profile);
+        UnityEngine.Random.InitState(1);
         _log = Logged(() => Load(UpgradeScene.Name, 2));
         return Board(0);
     }
@@ -62,14 +62,14 @@ public class UpgradeTests : GameTest
         Press("RuneModeLeft");
         Press("MoveX");
         var tile = board.GetComponentInChildren<RunesBoardHandler>().tileCollection[new Vector2(1, 0)].GetComponent<TileScript>();
-        Assert.Equal("+10 spirit" + Environment.NewLine, board.skillDescription.text);
+        Assert.Equal("+10 defence" + Environment.NewLine, board.skillDescription.text);
 
         Press("Interact");
         Frames(1);
 
         Assert.Equal(TileState.Taken, tile.tileState);
-        Assert.Equal(new[] { 0, 10, 0, 0 }, new[] { Profile.stats.attack, Profile.stats.spirit, Profile.stats.hp, Profile.stats.defence });
-        Assert.Equal("10", board.GetComponentInChildren<StatsIconsLightsUp>().spiritSummary.text);
+        Assert.Equal(new[] { 0, 0, 0, 10 }, new[] { Profile.stats.attack, Profile.stats.spirit, Profile.stats.hp, Profile.stats.defence });
+        Assert.Equal("10", board.GetComponentInChildren<StatsIconsLightsUp>().shieldSummary.text);
         Assert.Equal("6", board.stepsOnTab.text);
         Assert.Equal("Moves left: 6", board.hintDescription.text);
     }
@@ -102,15 +102,15 @@ public class UpgradeTests : GameTest
     {
         var board = Open();
         var panel = board.GetComponentInChildren<SkillBoardHandler>().skillPanel;
-        Assert.StartsWith("<b>Second Wind</b>", board.skillDescription.text);
+        Assert.StartsWith("<b>Cleave</b>", board.skillDescription.text);
         Press("MoveX");
-        Assert.Equal("<b>Light Feet</b>" + Environment.NewLine + "15% chance to dodge a blow.\r\n<size=7><color=#46907BFF>Unlocks:\nThunder Strike</color></size>", board.skillDescription.text);
+        Assert.Equal("<b>Lucky Blow</b>" + Environment.NewLine + "25% chance to deal 10 extra damage.\r\n<size=7><color=#46907BFF>Unlocks:\nThunder Strike\nFury</color></size>", board.skillDescription.text);
 
         Press("Interact");
         Frames(2);
 
-        Assert.Equal(new[] { "dodge" }, Profile.skills);
-        Assert.Equal(new[] { "dodge" }, panel.GetComponentsInChildren<SkillIcon>().Select(i => i.rewiredButton.customTag));
+        Assert.Equal(new[] { "criticalHit" }, Profile.skills);
+        Assert.Equal(new[] { "criticalHit" }, panel.GetComponentsInChildren<SkillIcon>().Select(i => i.rewiredButton.customTag));
         Assert.True(panel.GetComponentInChildren<SkillIcon>().rewiredButton.isSelected);
         Assert.False(board.NewSkillIndicator.activeSelf);
         Assert.Equal("Done here. Switch to the other tab.", board.hintDescription.text);
