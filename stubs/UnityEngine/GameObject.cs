@@ -174,16 +174,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (var t = transform; t != null; t = t.parent)
-            {
-                list.AddRange(t.gameObject._components.OfType<T>());
-            }
-            return list.ToArray();
-        }
-
         internal IEnumerable<GameObject> Descendants(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy)

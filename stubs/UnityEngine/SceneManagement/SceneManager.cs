@@ -36,8 +36,6 @@ namespace UnityEngine.SceneManagement
             _builders[name] = build;
         }
 
-        public static bool IsRegistered(string name) => _builders.ContainsKey(name);
-
         public static Scene GetActiveScene() => _active;
 
         public static void LoadScene(string sceneName)

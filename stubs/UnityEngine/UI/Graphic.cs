@@ -244,11 +244,6 @@ namespace UnityEngine.UI
                 list.Remove(graphic);
             }
         }
-
-        public static IList<Graphic> GetGraphicsForCanvas(Canvas c)
-        {
-            return c != null && _graphics.TryGetValue(c, out var list) ? list : new List<Graphic>();
-        }
     }
 
     /// <summary>Elements queued for a rebuild; each frame PerformUpdate runs Rebuild(PreRender) on each live one, as the canvas does before drawing.</summary>
