@@ -144,10 +144,5 @@ public enum ActorSearchConditions
     /// Combined value 10, which is 8 | 2.
     /// </summary>
     IsPossessedOrBerserkerAndHasRoomForFlanker = IsPossessedOrBerserker | HasRoomForFlanker,
-    /// <summary>
-    /// IsDead is 14 = 2 | 4 | 8, the same bits as HasRoomForFlanker, IsBerserker and
-    /// IsPossessedOrBerserker. A HasFlag test for IsDead is true only when all three are set, and a
-    /// value holding IsDead also tests true for each of them.
-    /// </summary>
-    IsDead = 14
+    IsDead = 32
 }

@@ -7,6 +7,15 @@ public class EventTests : GameTest
     private static EventHubArgument<ActorEvents> Arg(ActorEvents e) => new EventHubArgument<ActorEvents>(e);
 
     [Fact]
+    public void AnActorSearchForTheDeadMatchesNoLiveBerserkerAndTheDeadAreNoBerserkers()
+    {
+        var berserker = ActorSearchConditions.IsBerserker | ActorSearchConditions.IsPossessedOrBerserkerAndHasRoomForFlanker;
+
+        Assert.False(berserker.HasFlag(ActorSearchConditions.IsDead));
+        Assert.False(ActorSearchConditions.IsDead.HasFlag(ActorSearchConditions.IsBerserker));
+    }
+
+    [Fact]
     public void EventHubInvokeReachesEveryHandlerAddedToIt()
     {
         var hub = new EventHub<string, EventHubArgument<ActorEvents>, ActorEvents>();
