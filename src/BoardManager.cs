@@ -148,8 +148,8 @@ public class BoardManager : MonoBehaviour, IHaveEventHub<BoardManager, RuneBoard
                 var text = LocalizationDictionary.I.Get(ItemsTypeResources.Instance.confirmationMessageBox);
                 messageBox.ShowMessage(MessageCallback, lobbyPlayer, text, MessageBox.DialogType.YesNo);
             }
-            // playerIsDone turns true only after completeTimeOut seconds of staying confirmed.
-            // Unconfirming resets both the timer and the flag.
+            // playerIsDone turns true after completeTimeOut seconds of staying confirmed.
+            // Unconfirming resets both the timer and the flag, unless the idle timeout set it.
             if (_boardCompleted)
             {
                 _currentTimeOut += Time.deltaTime;
@@ -158,7 +158,7 @@ public class BoardManager : MonoBehaviour, IHaveEventHub<BoardManager, RuneBoard
             else
             {
                 _currentTimeOut = 0;
-                playerIsDone = false;
+                playerIsDone = GameGlobals.Cheats.valkiriaTimeoutMode && playerIdle > 32;
                 if (lobbyPlayer.InputPlayer.GetButtonDown("RuneModeLeft") || lobbyPlayer.InputPlayer.GetButtonDown("RuneModeRight"))
                 {
                     SendEvent(RuneBoardEvents.TabSwitched);

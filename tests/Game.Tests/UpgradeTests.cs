@@ -157,6 +157,22 @@ public class UpgradeTests : GameTest
     }
 
     [Fact]
+    public void WithTheIdleTimeoutOnAPlayerIdleFor32SecondsIsDoneAndTheMapLoads()
+    {
+        var board = Open();
+        GameGlobals.Cheats.valkiriaTimeoutMode = true;
+        try
+        {
+            Assert.Contains("Loading scene Map", Logged(() => Frames(32 * 60 + 5)));
+            Assert.True(board.playerIsDone);
+        }
+        finally
+        {
+            GameGlobals.Cheats.valkiriaTimeoutMode = false;
+        }
+    }
+
+    [Fact]
     public void FirstPickAddsToTheFirstRuneAndMoreStatsRoundsItsSpiritValueUp()
     {
         var skills = Open(p => p.skills.AddRange(new[] { "firstPick", "moreStats" })).boardSkills;
