@@ -94,6 +94,7 @@ public class ComboManager{
 
 	public void FillProjectileNames(HashSet<string> set){
 		// Only top-level combos are visited; nested ones are skipped.
+		if(ComboData==null)return;
 		for(int i=0,l=ComboData.Count;i<l;i++){
 			var combo=ComboData[i];
 			combo.FillProjectileNames(set);

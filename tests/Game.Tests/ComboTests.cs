@@ -128,6 +128,18 @@ public class ComboTests : GameTest
     }
 
     [Fact]
+    public void AManagerWithoutComboDataFillsNoProjectileNames()
+    {
+        var manager = new ComboManager();
+        manager.Init();
+        var names = new HashSet<string>();
+
+        manager.FillProjectileNames(names);
+
+        Assert.Empty(names);
+    }
+
+    [Fact]
     public void TheLastStepStartsTheCooldown()
     {
         var slash = Def("slash", Step("a1", ActionButton.X, 0, 0.5f), Step("a2", ActionButton.X, 0, 0.5f));
