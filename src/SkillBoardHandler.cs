@@ -38,7 +38,7 @@ public class SkillBoardHandler : TabHandler, IBoardTabs
         {
             // Owned icons come first, so this index points at the first new offer. If only owned
             // skills exist it equals the list count and points past the end.
-            _currentSkillSelect = player.profile.skills.Count;
+            _currentSkillSelect = _activeList.Count - NewSkillCount;
         }
 
         if (NewSkillCount > 0)

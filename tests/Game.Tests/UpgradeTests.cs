@@ -264,6 +264,7 @@ public class UpgradeTests : GameTest
         Assert.Contains("Error: Skill rune definition from save not found=ghost", _log);
         Assert.DoesNotContain("NullReference", _log);
         Assert.Equal(2, board.GetComponentsInChildren<SkillIcon>().Length);
+        Assert.True(board.GetComponentsInChildren<SkillIcon>()[0].rewiredButton.isSelected);
     }
 
     [Fact]
