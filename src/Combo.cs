@@ -115,7 +115,7 @@ public class Combo {
 		if(_cooldownCounter>0)return null;
 		if(actionButton==ActionButton.Ulti){
 			// Ulti input requires a condition manager.
-			if(!conditionManager.IsAbleToUlti())return null;
+			if(conditionManager==null||!conditionManager.IsAbleToUlti())return null;
 		}
 		// Entry conditions are checked only when starting from the beginning.
 		if(_stepIndex==-1&&conditionManager!=null&&!conditionManager.CheckComboConditions(ComboData.Conditions))return null;
