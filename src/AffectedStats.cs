@@ -7,6 +7,7 @@ public class AffectedStats : Stats
 
     public void Init(Stats stats)
     {
+        if (_stats != null) _stats.ActorStateChanged.Remove(ActorStateChanged.Invoke);
         _stats = stats;
         // Re-raises the wrapped object's state-change events through this instance's
         // ActorStateChanged.
@@ -62,6 +63,7 @@ public class AffectedStats : Stats
     /// </summary>
     public void Clear()
     {
+        if (_stats != null) _stats.ActorStateChanged.Remove(ActorStateChanged.Invoke);
         _stats = null;
     }
 }
