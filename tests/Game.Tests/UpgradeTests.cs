@@ -157,6 +157,22 @@ public class UpgradeTests : GameTest
     }
 
     [Fact]
+    public void WithTheIdleTimeoutOnAPlayerIdleFor32SecondsIsDoneAndTheMapLoads()
+    {
+        var board = Open();
+        GameGlobals.Cheats.valkiriaTimeoutMode = true;
+        try
+        {
+            Assert.Contains("Loading scene Map", Logged(() => Frames(32 * 60 + 5)));
+            Assert.True(board.playerIsDone);
+        }
+        finally
+        {
+            GameGlobals.Cheats.valkiriaTimeoutMode = false;
+        }
+    }
+
+    [Fact]
     public void FirstPickAddsToTheFirstRuneAndMoreStatsRoundsItsSpiritValueUp()
     {
         var skills = Open(p => p.skills.AddRange(new[] { "firstPick", "moreStats" })).boardSkills;
@@ -248,6 +264,7 @@ public class UpgradeTests : GameTest
         Assert.Contains("Error: Skill rune definition from save not found=ghost", _log);
         Assert.DoesNotContain("NullReference", _log);
         Assert.Equal(2, board.GetComponentsInChildren<SkillIcon>().Length);
+        Assert.True(board.GetComponentsInChildren<SkillIcon>()[0].rewiredButton.isSelected);
     }
 
     [Fact]
