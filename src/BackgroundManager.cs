@@ -168,7 +168,7 @@ public class BackgroundManager : MonoBehaviour
                 }
             }
 
-            _worldSwitchPosition = BackgroundsParentTransform.TransformPoint(_positonAtWhichBackgroundSwitchShouldHappen);
+            _worldSwitchPosition = BackgroundsParentTransform.TransformPoint(_positonAtWhichBackgroundSwitchShouldHappen) - BackgroundsParentTransform.position;
 
             // Tile 0 stays in place, so the first tile to move is index 1.
             _nextBackgroundIndex = 1;
@@ -288,8 +288,8 @@ public class BackgroundManager : MonoBehaviour
             {
                 if (Layouting)
                 {
-                    // With a speed target the switch point is kept relative to the parent, so the
-                    // parent's world x is added back.
+                    // The switch point is kept relative to the parent, so the parent's world x is
+                    // added back.
                     if (ParallaxTarget.CameraPosition.x > _worldSwitchPosition.x + BackgroundsParentTransform.position.x)
                     {
                         SwitchBackgroundPosition();
@@ -305,13 +305,13 @@ public class BackgroundManager : MonoBehaviour
             {
                 if (Layouting)
                 {
-                    if (CameraPositionTransform.position.x > _worldSwitchPosition.x)
+                    if (CameraPositionTransform.position.x > _worldSwitchPosition.x + BackgroundsParentTransform.position.x)
                     {
                         SwitchBackgroundPosition();
                     }
                     else if (_previousIndexStack.Count > 0)
                     {
-						if (CameraPositionTransform.position.x < _worldSwitchPosition_BackStack.Peek().x)						
+						if (CameraPositionTransform.position.x < _worldSwitchPosition_BackStack.Peek().x + BackgroundsParentTransform.position.x)						
 						    SwitchBackgroundPosition_Back();                        
                     }
                 }

@@ -196,6 +196,47 @@ public class MapTests : GameTest
         Assert.Equal(20, FirstTileAfterCameraAt(16));
     }
 
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AParallaxLayerAwayFromTheOriginSwitchesAtItsOwnTiles(bool speedTarget)
+    {
+        Transform camera = null, tiles = null;
+        EngineLoop.Build(() =>
+        {
+            camera = new GameObject("Main Camera").transform;
+            var view = new GameObject("ParallaxCamera (1)");
+            view.transform.SetParent(camera);
+            // A speed target holds the layer at its own x, so it stands where the layer is.
+            view.transform.localPosition = new Vector3(speedTarget ? 50 : 0, 0, 0);
+            if (speedTarget)
+                view.AddComponent<ParallaxSpeedTarget>().SpeedTarget = 1;
+            var manager = new GameObject("Hills").AddComponent<BackgroundManager>();
+            manager.transform.SetParent(new GameObject("Backgrounds").AddComponent<BackgroundChooser>().transform);
+            manager.transform.position = new Vector3(50, 0, 0);
+            tiles = new GameObject("BackgroundLevel1").transform;
+            tiles.SetParent(manager.transform, false);
+            for (int i = 0; i < 2; i++)
+            {
+                var tile = new GameObject("Hills " + i).transform;
+                tile.SetParent(tiles, false);
+                tile.localPosition = new Vector3(10 * i, 0, 0);
+            }
+            manager.Layers = new[] { new BackgroundManager.BackgroundLayer { BackgroundsParent = tiles.gameObject } };
+        });
+        float FirstTileAfterCameraAt(float x)
+        {
+            camera.position = new Vector3(x, 0, -10);
+            Frames(2);
+            return tiles.GetChild(0).localPosition.x;
+        }
+
+        Assert.Equal(0, FirstTileAfterCameraAt(54));
+        Assert.Equal(20, FirstTileAfterCameraAt(66));
+        Assert.Equal(0, FirstTileAfterCameraAt(54));
+        Assert.Equal(10, tiles.GetChild(1).localPosition.x);
+    }
+
     [Fact]
     public void ValkyriesWithoutASkinTakeAnyButTheDefaultOne()
     {
