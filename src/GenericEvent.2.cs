@@ -65,12 +65,19 @@ public class GenericEvent<T>
     }
 
     /// <summary>
-    /// This removes handlers immediately even during dispatch, which shortens the lists under the
-    /// running loop. It ignores queued changes.
+    /// During dispatch the removals are queued like Remove's and applied once it ends. It ignores
+    /// queued changes.
     /// </summary>
     public int RemoveAllThatTarget(object target)
     {
         // The comparison is by reference, so a null target matches every static-method handler.
+        if (_isInvoking)
+        {
+            var targeted = _subscribers.FindAll((handler) => { return handler.Target == target; });
+            targeted.AddRange(_oneTimeSubscribers.FindAll((handler) => { return handler.Target == target; }));
+            _subscribersDelayedRemove.AddRange(targeted);
+            return targeted.Count;
+        }
         return _subscribers.RemoveAll((handler) => { return handler.Target == target; }) + _oneTimeSubscribers.RemoveAll((handler) => { return handler.Target == target; });
     }
 
@@ -81,21 +88,26 @@ public class GenericEvent<T>
         // Handlers added during dispatch are queued, so the fixed count covers exactly the
         // pre-dispatch subscribers.
         int count = _subscribers.Count;
-        for (int i = 0; i < count; i++)
+        try
         {
-            _subscribers[i](arg);
-        }
+            for (int i = 0; i < count; i++)
+            {
+                _subscribers[i](arg);
+            }
 
-        count = _oneTimeSubscribers.Count;
-        for (int i = 0; i < count; i++)
+            count = _oneTimeSubscribers.Count;
+            for (int i = 0; i < count; i++)
+            {
+                _oneTimeSubscribers[i](arg);
+            }
+        }
+        finally
         {
-            _oneTimeSubscribers[i](arg);
+            // This runs before queued one-time handlers are moved in, so those survive until the next
+            // Invoke.
+            _oneTimeSubscribers.Clear();
+            _isInvoking = false;
         }
-
-        // This runs before queued one-time handlers are moved in, so those survive until the next
-        // Invoke.
-        _oneTimeSubscribers.Clear();
-        _isInvoking = false;
         count = _subscribersDelayedAdd.Count;
         for (int i = 0; i < count; i++)
         {

@@ -57,20 +57,25 @@ public class GenericEvent<T1, T2>
         
         // The lists cannot change while the loop runs, so the fixed count stays in range.
         int count = _subscribers.Count;
-        for (int i = 0; i < count; i++)
+        try
         {
-            _subscribers[i](arg1, arg2);
-        }
+            for (int i = 0; i < count; i++)
+            {
+                _subscribers[i](arg1, arg2);
+            }
 
-        count = _oneTimeSubscribers.Count;
-        for (int i = 0; i < count; i++)
+            count = _oneTimeSubscribers.Count;
+            for (int i = 0; i < count; i++)
+            {
+                _oneTimeSubscribers[i](arg1, arg2);
+            }
+        }
+        finally
         {
-            _oneTimeSubscribers[i](arg1, arg2);
+            // One-time handlers fire once per Invoke, including any that unsubscribe during it.
+            _oneTimeSubscribers.Clear();
+            _isInvoking = false;
         }
-
-        // One-time handlers fire once per Invoke, including any that unsubscribe during it.
-        _oneTimeSubscribers.Clear();
-        _isInvoking = false;
         count = _subscribersDelayedAdd.Count;
         for (int i = 0; i < count; i++)
         {

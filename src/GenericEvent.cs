@@ -62,22 +62,27 @@ public class GenericEvent
         // The count is fixed before the loop, so handlers queued during dispatch never run in this
         // round.
         int count = _subscribers.Count;
-        for(int i = 0; i < count; i++)
+        try
         {
-            _subscribers[i]();
-        }
+            for(int i = 0; i < count; i++)
+            {
+                _subscribers[i]();
+            }
 
-        count = _oneTimeSubscribers.Count;
-        for (int i = 0; i < count; i++)
+            count = _oneTimeSubscribers.Count;
+            for (int i = 0; i < count; i++)
+            {
+                _oneTimeSubscribers[i]();
+            }
+        }
+        finally
         {
-            _oneTimeSubscribers[i]();
+            // One-time handlers are dropped once all of them have run, or once a handler has thrown.
+            _oneTimeSubscribers.Clear();
+            // The flag is cleared before the queued changes are applied, so those changes go straight
+            // into the lists.
+            _isInvoking = false;
         }
-
-        // One-time handlers are dropped only after all of them have run.
-        _oneTimeSubscribers.Clear();
-        // The flag is cleared before the queued changes are applied, so those changes go straight
-        // into the lists.
-        _isInvoking = false;
         count = _subscribersDelayedAdd.Count;
         for (int i = 0; i < count; i++)
         {

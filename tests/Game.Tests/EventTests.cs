@@ -70,6 +70,27 @@ public class EventTests : GameTest
     }
 
     [Fact]
+    public void RemovingAllOfATargetDuringADispatchAppliesAfterIt()
+    {
+        var e = new GenericEvent<int>();
+        var seen = new List<int>();
+        System.Action<int> stop = null;
+        stop = n =>
+        {
+            seen.Add(n);
+            Assert.Equal(2, e.RemoveAllThatTarget(stop.Target));
+        };
+        e.Add(stop);
+        e.Add(n => seen.Add(-n));
+
+        e.Invoke(1);
+        e.Invoke(2);
+
+        Assert.Equal(new[] { 1, -1 }, seen);
+        Assert.Equal(0, e.SubscribersCount);
+    }
+
+    [Fact]
     public void GenericEventWithArgumentsPassesThemOn()
     {
         var e = new GenericEvent<int, string>();
