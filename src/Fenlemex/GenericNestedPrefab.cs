@@ -30,8 +30,13 @@ namespace Fenlemex
             base.Expand();
 
             // A serialized reference wins; otherwise T must sit on the instance root to be found.
+            // With neither, as when no prefab is set, there is nothing to process.
             if (_item == null)
             {
+                if (Instance == null)
+                {
+                    return;
+                }
                 _item = Instance.GetComponent<T>();
             }
 

@@ -69,6 +69,17 @@ public class NestedPrefabTests : GameTest
     }
 
     [Fact]
+    public void AButtonNestedPrefabWithoutAPrefabStaysEmpty()
+    {
+        ButtonNestedPrefab holder = null;
+        var log = Logged(() => EngineLoop.Build(() => holder = new GameObject("Ok").AddComponent<ButtonNestedPrefab>()));
+
+        Assert.DoesNotContain("Error", log);
+        Assert.Null(holder.Instance);
+        Assert.Null(holder.Item);
+    }
+
+    [Fact]
     public void AHubListenerFindsItsHubInsideANestedPrefab()
     {
         var boardPrefab = EngineLoop.CreatePrefab("Board");
