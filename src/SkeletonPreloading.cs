@@ -72,14 +72,14 @@ public class SkeletonPreloading : MonoBehaviour
         }
         int useJobs = 0;
         // No more jobs are started than there are assets. For example, Jobs 2 with 1 asset uses
-        // one job.
+        // one job. With every slot taken by an earlier call, one job is still started.
         if (jobsAvailable > assets.Count)
         {
             useJobs = assets.Count;
         }
         else
         {
-            useJobs = jobsAvailable;
+            useJobs = Mathf.Max(jobsAvailable, 1);
         }
         jobsLeft += useJobs;
         jobsAvailable -= useJobs;

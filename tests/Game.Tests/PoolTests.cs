@@ -143,6 +143,19 @@ public class PoolTests : GameTest
         Assert.Same(data, loaded.GetSkeletonData(false));
     }
 
+    [Fact]
+    public void SkeletonsAddedWhileTheWarmUpHoldsEveryJobStillLoad()
+    {
+        Load(GameScenes.Menu, 2);
+        var extra = new List<SkeletonDataAsset> { Skeleton("extra") };
+        var done = false;
+
+        GameObjectPool.I.InitializeAdditionalEntries(extra, () => done = true);
+        FramesUntil(() => done);
+
+        Assert.True(extra[0].IsLoaded);
+    }
+
     private static SkeletonDataAsset Skeleton(string name)
     {
         var asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
