@@ -18,7 +18,7 @@ public abstract class SoundOnHubEvent<T1, T2, T3> : OnEventHandler<T1, T2, T3>
         // also found in children is picked more often.
         if (AddChildrenSounds)
         {
-            GetComponentsInChildren(true, Sounds);
+            Sounds.AddRange(GetComponentsInChildren<SoundEffect>(true));
         }
     }
 

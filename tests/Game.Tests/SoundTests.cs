@@ -39,6 +39,23 @@ public class SoundTests : GameTest
         Assert.All(listed, s => Assert.True(s.GetComponent<AudioSource>().isPlaying));
     }
 
+    [Fact]
+    public void HubSoundsAddTheChildrenToTheListedOnes()
+    {
+        var board = new GameObject("Board").AddComponent<BoardManager>();
+        board.enabled = false;
+        var sounds = Player<SoundOnRuneBoardEvent>();
+        sounds.transform.SetParent(board.transform);
+        sounds.Event = RuneBoardEvents.BoardCompleted;
+        sounds.Sounds.Add(Sound("listed", null));
+
+        Frames(1);
+        board.SendEvent(RuneBoardEvents.BoardCompleted);
+
+        Assert.Equal(new[] { "listed", "child" }, sounds.Sounds.ConvertAll(s => s.name));
+        Assert.Contains(sounds.Sounds, s => s.GetComponent<AudioSource>().isPlaying);
+    }
+
     private static T Player<T>() where T : Component
     {
         var player = new GameObject(typeof(T).Name);
