@@ -57,6 +57,7 @@ public class LeanTweenColor : LeanTweenExtBase
         {
             // A fully transparent sprite is enabled before fading in; otherwise the fade would
             // stay invisible.
+            _sprite = colorObj.GetComponent<SpriteRenderer>();
             if (Mathf.Approximately(_sprite.color.a, 0))
             {
                 _sprite.enabled = true;

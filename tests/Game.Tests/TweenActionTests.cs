@@ -98,6 +98,26 @@ public class TweenActionTests : GameTest
     }
 
     [Fact]
+    public void AColourTweenOnAnotherObjectShowsAndHidesThatSprite()
+    {
+        var sprite = new GameObject("Portal").AddComponent<SpriteRenderer>();
+        sprite.color = new Color(1, 1, 1, 0);
+        sprite.enabled = false;
+        var fade = Add<LeanTweenColor>("Fade", false);
+        fade.colorObj = sprite.gameObject;
+        fade.colorTo = Color.white;
+        fade.time = 0.1f;
+
+        fade.TweenColor();
+        Assert.True(sprite.enabled);
+        Frames(10);
+        fade.colorTo = new Color(1, 1, 1, 0);
+        fade.TweenColor();
+        Frames(10);
+        Assert.False(sprite.enabled);
+    }
+
+    [Fact]
     public void PositionFromToStopsAndGoesBackWhenDisabled()
     {
         var fromTo = BuildActions(true)[2];
