@@ -131,7 +131,7 @@ public enum LayerMasks
     /// Each mask is 1 shifted by its layer index: Unit = 65536 = 1 &lt;&lt; 16, matching
     /// Layers.Unit. A GameObject is in a mask when (mask &amp; (1 &lt;&lt; gameObject.layer)) != 0.
     /// </summary>
-    Default = 0,
+    Default = 1,
     TransparentFX = 2,
     IgnoreRaycast = 4,
     Water = 16,
