@@ -15,6 +15,7 @@ public abstract class EventFilters<T1, T2, T3> : MonoBehaviour
         // A handler has only one Filter slot, so if several filters are on the object, the last
         // Start to run wins.
         var handler = GetComponent<IOnEventHandler<T1, T2, T3>>();
-        handler.Filter = this;
+        if (handler != null)
+            handler.Filter = this;
     }
 }

@@ -35,7 +35,7 @@ public class SceneField
     /// </summary>
     public bool Validate()
     {
-        if (m_SceneName != m_SceneAsset.name)
+        if (m_SceneAsset != null && m_SceneName != m_SceneAsset.name)
         {
             Debug.LogWarning("Scena z inna nazwa " + m_SceneName + " vs " + m_SceneAsset.name);
             m_SceneName = m_SceneAsset.name;

@@ -36,8 +36,8 @@ public class SoundEffectSFXClip:SoundEffect,IResetable{
 	}
 
 	/// <summary>
-	/// The object is returned to the named pool 0.1 seconds after the clip length, e.g. a 1.2 s
-	/// clip goes back at 1.3 s.
+	/// The object is returned to the named pool 0.1 seconds after the clip has played at its pitch,
+	/// e.g. a 1.2 s clip at pitch 1 goes back at 1.3 s.
 	/// </summary>
 	public void PlayAndReturn(string poolName){
 		_source.enabled=true;
@@ -45,8 +45,8 @@ public class SoundEffectSFXClip:SoundEffect,IResetable{
 		_source.pitch=Pitch.RandomValue;
 		_source.volume=Volume.RandomValue;
 		var clip=SFX.Clip;
-		// SFX.Clip is null for an empty clip set, so reading its length throws.
-		var duration=clip.length;
+		// SFX.Clip is null for an empty clip set, which plays nothing.
+		var duration=clip==null?0:clip.length/Mathf.Abs(_source.pitch);
 		_source.PlayOneShot(clip);
 		StartCoroutine(_delayedReturn(duration+.1f,poolName));
 	}

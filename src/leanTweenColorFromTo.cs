@@ -15,11 +15,11 @@ public class LeanTweenColorFromTo : LeanTweenExtBase
     public SpriteRenderer spriteRenderer;
 
     /// <summary>
-    /// Snaps to colorFrom before tweening. The sprite renderer is used only when no Image is set.
+    /// Snaps to colorFrom before tweening. The Image is used only when no sprite renderer is set.
     /// </summary>
     public void OnEnable()
     {
-        if (colorObject == null)
+        if (spriteRenderer != null)
         {
             spriteRenderer.color = colorFrom;
         }

@@ -64,7 +64,7 @@ public class LeanTweenPositionFromTo : LeanTweenExtBase
     {
         if (CancelOnDisable && _uniqueId != -1)
         {
-            LeanTween.cancel(gameObject, _uniqueId, false);
+            LeanTween.cancel(GameObject != null ? GameObject : gameObject, _uniqueId, false);
             _uniqueId = -1;
         }
 

@@ -14,7 +14,7 @@ namespace Spine {
 
 			// A bone index past the skeleton's bones logs and skips instead of throwing.
 			if (boneIndex >= skeleton.bones.Items.Length) {
-				UnityEngine.Debug.LogErrorFormat("ScaleTimeline.Apply bone index is out of range. In: {0} : {1} : {2}", skeleton.data.name, skeleton.skin.name, skeleton.data.defaultSkin.name);
+				UnityEngine.Debug.LogErrorFormat("ScaleTimeline.Apply bone index is out of range. In: {0} : {1} : {2}", skeleton.data.name, skeleton.skin == null ? null : skeleton.skin.name, skeleton.data.defaultSkin.name);
 				return;
 			}
 
