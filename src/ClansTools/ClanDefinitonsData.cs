@@ -107,7 +107,7 @@ namespace ClansTools
         {
             VikingDefinition viking = GetSpecificViking(type, sex);
 
-            return viking.Prefab;
+            return viking != null ? viking.Prefab : null;
         }
 
         /// <summary>

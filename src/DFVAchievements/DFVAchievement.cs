@@ -5,7 +5,7 @@ namespace DFVAchievements
 {
     /// <summary>
     /// Data for one achievement, one asset per achievement. It unlocks once a report of its type
-    /// carries a total at or above neededValue.
+    /// carries a total at or above neededValue, unless it is used as a hero stat.
     /// </summary>
     [CreateAssetMenu(fileName = "NewAchievement",
     menuName = "Achievement Data")]
@@ -38,8 +38,6 @@ namespace DFVAchievements
             var args = e as AchievementStatsChangedArgs;
             if (args == null) return;
             if (args.type != type) return;
-            // The flag is cleared before the check, so the check below never blocks an unlock.
-            useThisAsHeroStat = false;
             if (args.value >= neededValue && !useThisAsHeroStat)
             {
                 Unlock();

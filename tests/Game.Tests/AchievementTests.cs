@@ -36,6 +36,19 @@ public class AchievementTests : GameTest
     }
 
     [Fact]
+    public void AnAchievementUsedAsAHeroStatNeverUnlocks()
+    {
+        Load(GameScenes.Menu, 3);
+        var heavyHitter = GameProfileManager.Instance.achievements.Find(a => a.id == "HEAVY_HITTER");
+        heavyHitter.useThisAsHeroStat = true;
+
+        Report(AchievementReportType.SumDealDamage, 150);
+
+        Assert.DoesNotContain("HEAVY_HITTER", Stats.CompletedAchievements);
+        Assert.True(heavyHitter.useThisAsHeroStat);
+    }
+
+    [Fact]
     public void EachReportRaisesItsTotalsAndBests()
     {
         Load(GameScenes.Menu, 3);

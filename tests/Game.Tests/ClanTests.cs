@@ -42,5 +42,6 @@ public class ClanTests : GameTest
         Assert.All(Enumerable.Range(0, 20), i => Assert.Equal(VikingSex.male, iron.GetSpecificViking(VikingTypes.archer, VikingSex.any).Sex));
         Assert.All(Enumerable.Range(0, 20), i => Assert.Equal(VikingSex.male, iron.GetSpecificViking(VikingTypes.warrior, VikingSex.male).Sex));
         Assert.Null(iron.GetSpecificViking(VikingTypes.volva, VikingSex.any));
+        Assert.Null(iron.GetVikingPrefab(VikingTypes.volva, VikingSex.female));
     }
 }
