@@ -147,9 +147,14 @@ public class LobbyPlayersManager : MonoBehaviour
             return null;
         }
 
-        // Id is the count at join time, 0 to 3. After a removal ids can repeat: with ids 0, 1, 2,
-        // removing 0 and adding one gives 2 again.
-        LobbyPlayer lobbyPlayer = new LobbyPlayer(player, LobbyPlayers.Count);
+        // Id is the lowest one no present player has, 0 to 3: with ids 0, 1, 2, removing 0 and
+        // adding one gives 0 again.
+        int id = 0;
+        while (LobbyPlayers.Exists(p => p.Id == id))
+        {
+            id++;
+        }
+        LobbyPlayer lobbyPlayer = new LobbyPlayer(player, id);
         Debug.Log("Using profile name = " + profile.profileName);
 
         lobbyPlayer.profile = profile;

@@ -35,11 +35,11 @@ public class LobbyTests : GameTest
 
         Lobby.RemoveLobbyPlayer(Lobby.LobbyPlayers[1]);
         Assert.Equal(new[] { "Blue Valkyrie", "Yellow Valkyrie" }, GameProfileManager.Instance.GetUsedProfileNames());
-        Assert.Equal(2, Lobby.AddLobbyPlayer(ReInput.players.GetPlayer(1), new PlayerProfile("coregame.valkiriaName.green")).Id);
+        Assert.Equal(1, Lobby.AddLobbyPlayer(ReInput.players.GetPlayer(1), new PlayerProfile("coregame.valkiriaName.green")).Id);
 
         Lobby.ClearLobbyPlayers();
         Assert.Empty(Lobby.LobbyPlayers);
-        Assert.Equal(new[] { 1, 0, 2, 2 }, left);
+        Assert.Equal(new[] { 1, 0, 2, 1 }, left);
         Assert.Equal(3, GameProfileManager.Instance.GetUsedProfileNames().Count);
     }
 
