@@ -82,7 +82,7 @@ namespace RogulikeMap
                 var smallest = nodes[0];
                 nodes.Remove(smallest);
 
-                if (smallest == finish)
+                if (smallest == finish && distances[smallest] != int.MaxValue)
                 {
                     path = new List<MapPoint>();
 

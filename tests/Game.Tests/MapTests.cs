@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Com.LuisPedroFonseca.ProCamera2D;
 using GameGlobals;
@@ -210,6 +211,17 @@ public class MapTests : GameTest
 
         Assert.DoesNotContain("default", skins);
         Assert.Contains("red", skins);
+    }
+
+    [Fact]
+    public void NoPathLeadsToAPointNoRoadReaches()
+    {
+        var start = new GameObject("Start").AddComponent<MapPoint>();
+        var finish = new GameObject("Finish").AddComponent<MapPoint>();
+        var graph = GraphManager.Create(new Dictionary<Vector2, MapPoint> { [Vector2.zero] = start, [Vector2.right] = finish });
+
+        Assert.Null(graph.shortest_path(start, finish));
+        Assert.Equal(0, graph.Length(start, start));
     }
 
     [Fact]
