@@ -413,11 +413,13 @@ namespace RogulikeMap
                 point.isSpecial = true;
                 point.SendEvent(MapPointEvents.SpecialPointSpawned);
             }
-            // The world is re-saved so boss points persist.
+            // The world is re-saved so boss points persist; a world with no saved entry gets one.
             var serializedWorld = GameProfileManager.Instance.gameProfile.GetWorld();
             if (serializedWorld == null)
             {
                 Debug.Log("SpawnBossPoint GetWorld is null");
+                serializedWorld = new MideRel.WorldDetailesSerialized(this.worldDefinition.worldName, null);
+                GameProfileManager.Instance.gameProfile.worlds.Add(serializedWorld);
             }
             serializedWorld.map = Serialize();
         }

@@ -214,6 +214,22 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void ABossPointSpawnedWhileTheWorldHasNoSavedEntryIsSavedWithTheMap()
+    {
+        ToMap();
+        Game.AddStoryStatus(ProfileAssets.Story("TrollAwakened"));
+        BackToMap();
+        Game.worlds.Clear();
+
+        Frames(300);
+
+        var boss = Map.GeneratedDunegon.Values.Last();
+        Assert.Same(Map.worldDefinition.bossLevels[0], boss.level);
+        Assert.Equal(boss.level.LevelId, Game.GetWorld().map.mapPoints.Last().roguliteLevelId);
+        Assert.False(GameGlobals.Global.blockUserInputCinematic);
+    }
+
+    [Fact]
     public void NoPathLeadsToAPointNoRoadReaches()
     {
         var start = new GameObject("Start").AddComponent<MapPoint>();
