@@ -22,11 +22,11 @@ public class VikingClanPanel : MonoBehaviour
     public void AssignViking(VikingDefinition vikingDef)
     {
         gameObject.SetActive(true);
-        currentDef = vikingDef;
         // An already active Avatar1 means the panel is taken, so the next hero only supplies the
         // second picture.
         if (!Avatar1.gameObject.activeInHierarchy)
         {
+            currentDef = vikingDef;
             type = vikingDef.Type;
             vikingName.text = vikingDef.TranslatedName;
             descr.text = vikingDef.Description;

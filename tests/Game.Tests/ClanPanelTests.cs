@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using MideRel;
 using Rewired;
 using RogulikeMap;
@@ -92,6 +93,20 @@ public class ClanPanelTests : GameTest
         Assert.Equal("????", Panel.clanDescriptionLabel.text);
         Assert.Equal("", Panel.buttonHint.text);
         Assert.Empty(Vikings());
+    }
+
+    [Fact]
+    public void ALanguageChangeRetranslatesAVikingPanelWithItsFirstHero()
+    {
+        Open(0, new string[0], VikingTypes.skald, VikingTypes.volva);
+        var warriors = Panel.VikingPanels[0];
+        var secondWarrior = ClanManager.Instance.GetCurrentClan().Vikings[1];
+        typeof(VikingDefinition).GetField("_translatedName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(secondWarrior, "vikings.skald.name");
+
+        LocalizationDictionary.I.ChangeLanguage("pl");
+        warriors.UpdateLocalization();
+
+        Assert.Equal(LocalizationDictionary.I.Get("vikings.warrior.name"), warriors.vikingName.text);
     }
 
     [Fact]
