@@ -197,8 +197,12 @@ namespace RogulikeMap
             for (int i = 0; i < Count; i++)
             {
                 // Every rolled level joins the used list at once, so later rolls in any list
-                // cannot repeat it.
+                // cannot repeat it; a null roll (no level left) is skipped, so the list may be short.
                 var level = this.worldDefinition.RollLevelSingleGuaranteed(inputList, _usedLevels);
+                if (level == null)
+                {
+                    continue;
+                }
                 _usedLevels.Add(level);
                 levels.Add(level);
             }

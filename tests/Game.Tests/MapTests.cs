@@ -71,6 +71,21 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void AWorldShortOfEasyLevelsLeavesOnePointWithoutALevel()
+    {
+        ToMap();
+        Map.worldDefinition.EasyLevels.RemoveRange(0, 2);
+
+        Map.CleanMap();
+        Frames(5);
+
+        var points = Map.GeneratedDunegon.Values.ToList();
+        Assert.Equal(9 + 1 + 1, points.Count);
+        Assert.Single(points, p => string.IsNullOrEmpty(p.level.LevelId));
+        Assert.Equal(points.Count, Game.GetWorld().map.mapPoints.Count);
+    }
+
+    [Fact]
     public void AMoveOnArrivalVisitsThePoint()
     {
         ToMap();
