@@ -159,6 +159,7 @@ public class ClanPanel : MonoBehaviour
 				{
 					gameObject.SetActive(false);
 				}
+				break;
 			}
 		}
 	}
@@ -266,11 +267,13 @@ public class ClanPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Assumes a clan is selected; undiscovered clans get their real names here too instead of the
-	/// question marks.
+	/// Leaves the labels as they are when no clan is selected or it is undiscovered, so its question
+	/// marks stay.
 	/// </summary>
 	public void UpdateLocalization()
 	{
+		if (currentSelected == null || !currentSelected.isDiscovered)
+			return;
 		clanNameLabel.text = currentSelected.clanData.clanDisplayName;
 		clanDescriptionLabel.text = currentSelected.clanData.clanDisplayDescription;
 	}
