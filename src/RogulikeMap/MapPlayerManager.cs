@@ -432,7 +432,7 @@ namespace RogulikeMap
 							MovePlayer(currentPoint.right);
 						}
 					}
-					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.FireAttack) && currentPoint.level.startingLevel.SceneName != string.Empty)
+					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.FireAttack) && currentPoint != null && currentPoint.level.startingLevel.SceneName != string.Empty)
 					{
 						if (GameProfileManager.Instance == null)
 						{	Debug.LogError("MapPlayerManager.Update EnterMap GameProfileManager.Instance is null");	return; }
@@ -553,7 +553,7 @@ namespace RogulikeMap
 					{
 						cheat = true;
 					}
-					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Select) && cheat)
+					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Select) && cheat && currentPoint != null)
 					{
 						currentPoint.Unlock(false);
 						int exp = regionExpData.GetExp(currentPoint.level.levelClass);
