@@ -14,6 +14,7 @@ public class MapPointSerialized
     public bool autoUnlockable;
     public bool fogRemoved;
     public bool markedAvailable;
+    public int backgroundId = -1;
 
     /// <summary>
     /// Vector2.one stands for "no neighbour in this direction".

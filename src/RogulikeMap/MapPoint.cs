@@ -278,6 +278,7 @@ namespace RogulikeMap
             sp.autoUnlockable = this.autoUnlockable;
             sp.markedAvailable = this.markedAvailable;
             sp.fogRemoved = this.fogRemoved;
+            sp.backgroundId = this.backgroundId;
             if (up != null)
                 sp.up = up.transform.position;
             if (down != null)
@@ -317,6 +318,7 @@ namespace RogulikeMap
                 Visit();
             }
             position = mp.pointPosition;
+            backgroundId = mp.backgroundId;
             GenerateLevel(this.level);
         }
 
