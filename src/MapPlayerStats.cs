@@ -31,10 +31,10 @@ public class MapPlayerStats : MonoBehaviour
         else
         {
             gameObject.SetActive(false);
+            return;
         }
 
-        // Subscribes even when the card was just hidden, and OnDisable removes the handler, so a
-        // hidden card stays subscribed only until it is disabled.
+        // Only a card with a player subscribes; OnDisable removes the handler.
         LobbyPlayersManager.Instance.PlayerDisconnected.Add(PlayerRemoved);
     }
 
