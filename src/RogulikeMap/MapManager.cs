@@ -197,8 +197,12 @@ namespace RogulikeMap
             for (int i = 0; i < Count; i++)
             {
                 // Every rolled level joins the used list at once, so later rolls in any list
-                // cannot repeat it.
+                // cannot repeat it; a null roll (no level left) is skipped, so the list may be short.
                 var level = this.worldDefinition.RollLevelSingleGuaranteed(inputList, _usedLevels);
+                if (level == null)
+                {
+                    continue;
+                }
                 _usedLevels.Add(level);
                 levels.Add(level);
             }
@@ -413,11 +417,13 @@ namespace RogulikeMap
                 point.isSpecial = true;
                 point.SendEvent(MapPointEvents.SpecialPointSpawned);
             }
-            // The world is re-saved so boss points persist.
+            // The world is re-saved so boss points persist; a world with no saved entry gets one.
             var serializedWorld = GameProfileManager.Instance.gameProfile.GetWorld();
             if (serializedWorld == null)
             {
                 Debug.Log("SpawnBossPoint GetWorld is null");
+                serializedWorld = new MideRel.WorldDetailesSerialized(this.worldDefinition.worldName, null);
+                GameProfileManager.Instance.gameProfile.worlds.Add(serializedWorld);
             }
             serializedWorld.map = Serialize();
         }

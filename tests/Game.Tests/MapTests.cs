@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Com.LuisPedroFonseca.ProCamera2D;
 using GameGlobals;
@@ -67,6 +68,21 @@ public class MapTests : GameTest
         Assert.Single(Neighbours(Map.GeneratedDunegon[Vector2.zero]));
         Assert.Equal(points.Count, Game.GetWorld().map.mapPoints.Count);
         Assert.True(Game.GetWorld().map.Generated);
+    }
+
+    [Fact]
+    public void AWorldShortOfEasyLevelsLeavesOnePointWithoutALevel()
+    {
+        ToMap();
+        Map.worldDefinition.EasyLevels.RemoveRange(0, 2);
+
+        Map.CleanMap();
+        Frames(5);
+
+        var points = Map.GeneratedDunegon.Values.ToList();
+        Assert.Equal(9 + 1 + 1, points.Count);
+        Assert.Single(points, p => string.IsNullOrEmpty(p.level.LevelId));
+        Assert.Equal(points.Count, Game.GetWorld().map.mapPoints.Count);
     }
 
     [Fact]
@@ -251,6 +267,33 @@ public class MapTests : GameTest
 
         Assert.DoesNotContain("default", skins);
         Assert.Contains("red", skins);
+    }
+
+    [Fact]
+    public void ABossPointSpawnedWhileTheWorldHasNoSavedEntryIsSavedWithTheMap()
+    {
+        ToMap();
+        Game.AddStoryStatus(ProfileAssets.Story("TrollAwakened"));
+        BackToMap();
+        Game.worlds.Clear();
+
+        Frames(300);
+
+        var boss = Map.GeneratedDunegon.Values.Last();
+        Assert.Same(Map.worldDefinition.bossLevels[0], boss.level);
+        Assert.Equal(boss.level.LevelId, Game.GetWorld().map.mapPoints.Last().roguliteLevelId);
+        Assert.False(GameGlobals.Global.blockUserInputCinematic);
+    }
+
+    [Fact]
+    public void NoPathLeadsToAPointNoRoadReaches()
+    {
+        var start = new GameObject("Start").AddComponent<MapPoint>();
+        var finish = new GameObject("Finish").AddComponent<MapPoint>();
+        var graph = GraphManager.Create(new Dictionary<Vector2, MapPoint> { [Vector2.zero] = start, [Vector2.right] = finish });
+
+        Assert.Null(graph.shortest_path(start, finish));
+        Assert.Equal(0, graph.Length(start, start));
     }
 
     [Fact]
