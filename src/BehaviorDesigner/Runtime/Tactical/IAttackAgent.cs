@@ -11,9 +11,8 @@ namespace BehaviorDesigner.Runtime.Tactical
 		float AttackAngle();
 
 		/// <summary>
-		/// Parameter is named targetPosition but typed Transform, so callers pass the target
-		/// object.
+		/// Callers pass the target object, not a position.
 		/// </summary>
-		bool Attack(UnityEngine.Transform targetPosition);
+		bool Attack(UnityEngine.Transform target);
 	}
 }
