@@ -145,19 +145,19 @@ public class RunesBoardHandler : TabHandler, IBoardTabs
     {
         if (boardSteps > 0 && !_tabCompleted)
         {
-            if (lobbyPlayer.InputPlayer.GetButtonDown(36))
+            if (lobbyPlayer.InputPlayer.GetButtonDown(RewiredConsts.Action.MoveX))
             {
                 currentSelect = TestTileCollection(new Vector2(1, 0));
             }
-            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(36))
+            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(RewiredConsts.Action.MoveX))
             {
                 currentSelect = TestTileCollection(new Vector2(-1, 0));
             }
-            if (lobbyPlayer.InputPlayer.GetButtonDown(37))
+            if (lobbyPlayer.InputPlayer.GetButtonDown(RewiredConsts.Action.MoveY))
             {
                 currentSelect = TestTileCollection(new Vector2(0, 1));
             }
-            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(37))
+            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(RewiredConsts.Action.MoveY))
             {
                 currentSelect = TestTileCollection(new Vector2(0, -1));
             }
@@ -172,7 +172,7 @@ public class RunesBoardHandler : TabHandler, IBoardTabs
             }
 
             // Only untaken tiles can be dug, which stops a tile from counting twice.
-            if (_currentTile != null && _currentTile.tileState == TileState.Empty && lobbyPlayer.InputPlayer.GetButtonDown(41))
+            if (_currentTile != null && _currentTile.tileState == TileState.Empty && lobbyPlayer.InputPlayer.GetButtonDown(RewiredConsts.Action.Interact))
             {
                 _refreshDesc = true;
                 _startingPossition = currentSelect;

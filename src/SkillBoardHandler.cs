@@ -130,7 +130,7 @@ public class SkillBoardHandler : TabHandler, IBoardTabs
         }
 
         // Assumes a valid index; pressing with none selected would throw.
-        if (lobbyPlayer.InputPlayer.GetButtonDown(41))
+        if (lobbyPlayer.InputPlayer.GetButtonDown(RewiredConsts.Action.Interact))
         {
             var currentSkill = _activeList[_currentSkillSelect];
 
