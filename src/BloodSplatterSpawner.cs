@@ -16,8 +16,7 @@ public class BloodSplatterSpawner : MonoBehaviour {
     public GameObject GetSplatter(Vector3 position) {
 	    // A pool name is picked at random for each splatter.
 	    var path=splatterObjectPoolNames.PickRandom();
-        GameObject go=null;
-        go=GameObjectPool.I.GetObjectForType(path,false);
+        GameObject go=GameObjectPool.I.GetObjectForType(path,false);
         // Y is fixed at 0.005 so the sprite sits just above the ground plane.
         Vector3 position2=new Vector3(position.x, 0.005f, position.z);// On the ground regardless of the enemy position
 

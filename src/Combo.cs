@@ -105,8 +105,7 @@ public class Combo {
 	}
 
 	public ComboStepClock FeedAction(ActionButton actionButton, bool lockToFirstStep=false, IConditionManager conditionManager=null, IStaminaManager staminaManager=null, bool ignoreAnimation=false){
-		var a=false;
-		return FeedAction(actionButton,out a,lockToFirstStep,conditionManager,staminaManager,ignoreAnimation);
+		return FeedAction(actionButton,out _,lockToFirstStep,conditionManager,staminaManager,ignoreAnimation);
 	}
 
 	public ComboStepClock FeedAction(ActionButton actionButton, out bool failedBecauseNoStamina, bool lockToFirstStep=false, IConditionManager conditionManager=null, IStaminaManager staminaManager=null, bool ignoreAnimation=false){

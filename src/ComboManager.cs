@@ -48,8 +48,7 @@ public class ComboManager{
 	}
 
 	public ComboStep FeedAction(ActionButton action, bool lockToFirstStep=false, IConditionManager conditionManager=null, IStaminaManager staminaManager=null, bool ignoreAnimation=false){
-		var a=false;
-		return FeedAction(action,out a,lockToFirstStep,conditionManager,staminaManager,ignoreAnimation);
+		return FeedAction(action,out _,lockToFirstStep,conditionManager,staminaManager,ignoreAnimation);
 	}
 
 	public ComboStep FeedAction(ActionButton action, out bool failedBecauseNoStamina, bool lockToFirstStep=false, IConditionManager conditionManager=null, IStaminaManager staminaManager=null, bool ignoreAnimation=false){

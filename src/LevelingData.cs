@@ -26,7 +26,7 @@ public class LevelDefinition
     /// </summary>
     public int GetExpNeededToGainNextLevel(int players, float scale)
     {
-        float expBase = 1f / players * (float)ExpToGainNextLevel * scale;
+        float expBase = 1f / players * ExpToGainNextLevel * scale;
         return Mathf.CeilToInt(expBase);
     }
 }

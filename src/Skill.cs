@@ -212,24 +212,21 @@ public class SkillRuneDefinition : ScriptableObject
             return string.Format("{0}-{1}", Effect.GetValue(profile, 1), Effect.GetValue(profile, 4));
         }
 
-        string value = Effect.GetValue(profile).ToString();
-        return value;
+        return Effect.GetValue(profile).ToString();
     }
     string GetValueStringMinusOne(MideRel.PlayerProfile profile) {
         if(Effect.VikingLevelValueRatio > 0) {
             return string.Format("{0}-{1}", Effect.GetValue(profile, 1) - 1, Effect.GetValue(profile, 4) - 1);
         }
 
-        string value = (Effect.GetValue(profile) - 1).ToString();
-        return value;
+        return (Effect.GetValue(profile) - 1).ToString();
     }
     string GetValueStringMinusOnePercent(MideRel.PlayerProfile profile) {
         if(Effect.VikingLevelValueRatio > 0) {
             return string.Format("{0}-{1}", (Effect.GetValue(profile, 1) - 1).ToString("0%"), (Effect.GetValue(profile, 4) - 1).ToString("0%"));
         }
 
-        string value = (Effect.GetValue(profile) - 1).ToString("0%");
-        return value;
+        return (Effect.GetValue(profile) - 1).ToString("0%");
     }
 
     bool IsTherePrerequest(){
