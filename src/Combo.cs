@@ -12,7 +12,7 @@ public class Combo {
 	private ComboStep NextStep;
 	private ComboStepClock _currentGlobal;
 
-	private ComboDefinition ComboData;
+	private ComboDefinition Definition;
 	private Spine.TrackEntry _currentAnimation;
 
 	private float _cooldownCounter;
@@ -28,7 +28,7 @@ public class Combo {
 	public GenericEvent<Combo> TimeRangeOn=new GenericEvent<Combo>();
 
 	public Combo(ComboDefinition data, SkeletonAnimation skeleton=null) {
-		ComboData=data;
+		Definition=data;
 		Steps=new List<ComboStep>(data.Steps.Count);
 		for(var i=0;i<data.Steps.Count;i++){
 			Steps.Add(new ComboStep(data.Steps[i],skeleton));
@@ -67,7 +67,7 @@ public class Combo {
 		if(step==null)return;
 		// Using the last step of this combo starts its cooldown.
 		if(CurrentStepClock==step&&step.ComboIndex==Steps.Count-1){
-			_cooldownCounter=ComboData.Cooldown;
+			_cooldownCounter=Definition.Cooldown;
 		}
 		if(_currentGlobal!=CurrentStepClock&&CurrentStepClock!=null){
 			if(_currentGlobal.Step.ActionButton!=CurrentStepClock.Step.ActionButton){
@@ -117,14 +117,14 @@ public class Combo {
 			if(conditionManager==null||!conditionManager.IsAbleToUlti())return null;
 		}
 		// Entry conditions are checked only when starting from the beginning.
-		if(_stepIndex==-1&&conditionManager!=null&&!conditionManager.CheckComboConditions(ComboData.Conditions))return null;
+		if(_stepIndex==-1&&conditionManager!=null&&!conditionManager.CheckComboConditions(Definition.Conditions))return null;
 		if(staminaManager!=null){
 			if(NextStep.UseStamina&&!staminaManager.CanUseStamina())failedBecauseNoStamina=true;
 		}
 		// Outside the input window only the first step's button can restart the combo, and only
 		// after the current animation ends.
 		if(!ignoreAnimation&&_currentGlobal!=null&&!_currentGlobal.IsTimeRangeHit()){
-			if(ComboData.Steps[0].ActionButton!=actionButton){
+			if(Definition.Steps[0].ActionButton!=actionButton){
 				// The stamina flag is cleared so the caller reports no-stamina only when that was
 				// the real cause.
 				failedBecauseNoStamina=false;
