@@ -18,9 +18,9 @@ public class BloodSplatterSpawner : MonoBehaviour {
 	    var path=splatterObjectPoolNames.PickRandom();
         GameObject go=GameObjectPool.I.GetObjectForType(path,false);
         // Y is fixed at 0.005 so the sprite sits just above the ground plane.
-        Vector3 position2=new Vector3(position.x, 0.005f, position.z);// On the ground regardless of the enemy position
+        Vector3 groundPosition=new Vector3(position.x, 0.005f, position.z);// On the ground regardless of the enemy position
 
-        go.transform.position=position2;
+        go.transform.position=groundPosition;
 
         float size = Random.Range(sizeMin, sizeMax);
         // Scaling the current scale compounds if a pooled object keeps the scale from its last

@@ -205,8 +205,8 @@ public class BoardManager : MonoBehaviour, IHaveEventHub<BoardManager, RuneBoard
         EventHub.Invoke(this, new RuneBoardEventsArgs(ev));
     }
 
-    public void UpdateTileDesc(TileScript title)
+    public void UpdateTileDesc(TileScript tile)
     {
-        skillDescription.text = boardSkills.GetTileDescr(title);
+        skillDescription.text = boardSkills.GetTileDescr(tile);
     }
 }

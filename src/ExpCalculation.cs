@@ -19,15 +19,15 @@ public class ExpCalculation
         if (lvl < 1)
             return 0;
 
-        int val = lvl - 1;
+        int index = lvl - 1;
 
-        if (val >= _milestones.Length)
+        if (index >= _milestones.Length)
         {
-            return _milestones[_milestones.Length - 1] * (val - (_milestones.Length - 2));
+            return _milestones[_milestones.Length - 1] * (index - (_milestones.Length - 2));
         }
         else
         {
-            return _milestones[val];
+            return _milestones[index];
         }
     }
 }

@@ -331,14 +331,14 @@ public class RunesBoardHandler : TabHandler, IBoardTabs
         MarkAvailableSpotsAround(_deMarkPosition, false);
         _currentTile.Deselect();
 
-        var clue = boardManager.boardSkills.PlayerHasEmptyStatSkill;
+        var playerHasEmptyStatSkill = boardManager.boardSkills.PlayerHasEmptyStatSkill;
         foreach (KeyValuePair<Vector2, GameObject> item in tileCollection)
         {
             TileScript tmpScript = item.Value.GetComponent<TileScript>();
             // Fades out undug stat runes, and also dug empty tiles unless the player owns the
             // skill that shows them as glory.
             if (tmpScript.tileState == TileState.Empty && tmpScript.currentBlock.type != BlockType.Empty ||
-                (tmpScript.tileState == TileState.Taken && tmpScript.currentBlock.type == BlockType.Empty && !clue))
+                (tmpScript.tileState == TileState.Taken && tmpScript.currentBlock.type == BlockType.Empty && !playerHasEmptyStatSkill))
             {
                 tmpScript.FadeOut();
             }

@@ -50,13 +50,13 @@ namespace UpgradeRunes
             block = firstPickSkill.CalculateSkill(block);
             block = countMovesSkill.CalculateSkill(block);
             block = moreStatsSkill.CalculateSkill(block);
-            MideRel.Stats cd = block.ToStats(); 
+            MideRel.Stats gained = block.ToStats(); 
             // ToStats gives nothing for Empty, so this line is the only way an Empty rune adds
             // stats.
             if (block.type == BlockType.Empty && statForEmptyRune.PlayerHasSkill) 
-                cd += block.strength + statForEmptyRune.Strength();
-            cd += neighbourStatSkill.GetValue(tile);
-            player.profile.stats += cd;
+                gained += block.strength + statForEmptyRune.Strength();
+            gained += neighbourStatSkill.GetValue(tile);
+            player.profile.stats += gained;
             // Reports the highest of the four stats. For example, attack 7, hp 12, defence 9 and
             // spirit 3 reports 12.
             var statVal = player.profile.stats.attack > player.profile.stats.hp ? player.profile.stats.attack : player.profile.stats.hp;
@@ -78,13 +78,13 @@ namespace UpgradeRunes
             currentStrengthLevel += firstPickSkill.GetDesc(b);
             currentStrengthLevel += countMovesSkill.GetDesc(b);
             currentStrengthLevel += moreStatsSkill.GetDesc(b);
-            Block ad = new Block(0, b.type, currentStrengthLevel);
-            MideRel.Stats cd = ad.ToStats();
-            if (ad.type == BlockType.Empty && statForEmptyRune.PlayerHasSkill) 
-                cd += ad.strength + statForEmptyRune.Strength();
-            cd += neighbourStatSkill.GetValue(tile);
-            statsIcon.LightUpStatIcon(cd);
-            return cd.ToString();
+            Block preview = new Block(0, b.type, currentStrengthLevel);
+            MideRel.Stats gained = preview.ToStats();
+            if (preview.type == BlockType.Empty && statForEmptyRune.PlayerHasSkill) 
+                gained += preview.strength + statForEmptyRune.Strength();
+            gained += neighbourStatSkill.GetValue(tile);
+            statsIcon.LightUpStatIcon(gained);
+            return gained.ToString();
         }
 
         public bool PlayerHasEmptyStatSkill
