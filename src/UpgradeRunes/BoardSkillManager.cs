@@ -168,13 +168,12 @@ namespace UpgradeRunes
         public CountMoves() : base()
         {
             // Every BlockType passed to CalculateSkill needs a key here, or the indexer throws.
-            var dict = new Dictionary<BlockType, int>();
-            dict.Add(BlockType.Attack, 0);
-            dict.Add(BlockType.Defence, 0);
-            dict.Add(BlockType.Empty, 0);
-            dict.Add(BlockType.Health, 0);
-            dict.Add(BlockType.Spirit, 0);
-            counts = dict;
+            counts = new Dictionary<BlockType, int>();
+            counts.Add(BlockType.Attack, 0);
+            counts.Add(BlockType.Defence, 0);
+            counts.Add(BlockType.Empty, 0);
+            counts.Add(BlockType.Health, 0);
+            counts.Add(BlockType.Spirit, 0);
         }
 
         public Block CalculateSkill(Block block)
