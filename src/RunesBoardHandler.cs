@@ -145,19 +145,19 @@ public class RunesBoardHandler : TabHandler, IBoardTabs
     {
         if (boardSteps > 0 && !_tabCompleted)
         {
-            if (lobbyPlayer.InputPlayer.GetButtonDown(36))
+            if (lobbyPlayer.InputPlayer.GetButtonDown(RewiredConsts.Action.MoveX))
             {
                 currentSelect = TestTileCollection(new Vector2(1, 0));
             }
-            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(36))
+            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(RewiredConsts.Action.MoveX))
             {
                 currentSelect = TestTileCollection(new Vector2(-1, 0));
             }
-            if (lobbyPlayer.InputPlayer.GetButtonDown(37))
+            if (lobbyPlayer.InputPlayer.GetButtonDown(RewiredConsts.Action.MoveY))
             {
                 currentSelect = TestTileCollection(new Vector2(0, 1));
             }
-            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(37))
+            if (lobbyPlayer.InputPlayer.GetNegativeButtonDown(RewiredConsts.Action.MoveY))
             {
                 currentSelect = TestTileCollection(new Vector2(0, -1));
             }
@@ -172,7 +172,7 @@ public class RunesBoardHandler : TabHandler, IBoardTabs
             }
 
             // Only untaken tiles can be dug, which stops a tile from counting twice.
-            if (_currentTile != null && _currentTile.tileState == TileState.Empty && lobbyPlayer.InputPlayer.GetButtonDown(41))
+            if (_currentTile != null && _currentTile.tileState == TileState.Empty && lobbyPlayer.InputPlayer.GetButtonDown(RewiredConsts.Action.Interact))
             {
                 _refreshDesc = true;
                 _startingPossition = currentSelect;
@@ -331,14 +331,14 @@ public class RunesBoardHandler : TabHandler, IBoardTabs
         MarkAvailableSpotsAround(_deMarkPosition, false);
         _currentTile.Deselect();
 
-        var clue = boardManager.boardSkills.PlayerHasEmptyStatSkill;
+        var playerHasEmptyStatSkill = boardManager.boardSkills.PlayerHasEmptyStatSkill;
         foreach (KeyValuePair<Vector2, GameObject> item in tileCollection)
         {
             TileScript tmpScript = item.Value.GetComponent<TileScript>();
             // Fades out undug stat runes, and also dug empty tiles unless the player owns the
             // skill that shows them as glory.
             if (tmpScript.tileState == TileState.Empty && tmpScript.currentBlock.type != BlockType.Empty ||
-                (tmpScript.tileState == TileState.Taken && tmpScript.currentBlock.type == BlockType.Empty && !clue))
+                (tmpScript.tileState == TileState.Taken && tmpScript.currentBlock.type == BlockType.Empty && !playerHasEmptyStatSkill))
             {
                 tmpScript.FadeOut();
             }
