@@ -20,7 +20,6 @@ namespace Scenes
     public static class MapScene
     {
         public const string Map = "Map";
-        public const string Upgrade = "Upgrade";
 
         public static void Register()
         {
@@ -72,7 +71,7 @@ namespace Scenes
             party.Valkyries = Avatars(party.transform, "Valkyrie", valkyrie);
             party.Vikings = Avatars(party.transform, "Viking", viking);
             party.bloom = bloom;
-            party.upgradeScreen = MapWorlds.Scene(Upgrade);
+            party.upgradeScreen = MapWorlds.Scene(UpgradeScene.Name);
             party.regionExpData = regionExp;
 
             var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform;
