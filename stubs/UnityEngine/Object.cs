@@ -91,10 +91,5 @@ namespace UnityEngine
         {
             return EngineLoop.AllSceneObjects(false).SelectMany(go => go.Components).OfType<T>().FirstOrDefault();
         }
-
-        internal virtual void DestroyNow()
-        {
-            _destroyed = true;
-        }
     }
 }
