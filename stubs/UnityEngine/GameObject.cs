@@ -73,7 +73,7 @@ namespace UnityEngine
             {
                 return;
             }
-            bool parentActive = transform.parent == null ? !IsAssetRoot : transform.parent.gameObject.activeInHierarchy;
+            bool parentActive = transform.parent == null ? !_isAsset : transform.parent.gameObject.activeInHierarchy;
             _activeSelf = value;
             if (!parentActive)
             {
@@ -88,8 +88,6 @@ namespace UnityEngine
                 EngineLoop.Deactivate(this);
             }
         }
-
-        private bool IsAssetRoot => _isAsset;
 
         public T AddComponent<T>() => (T)(object)AddComponent(typeof(T));
 
