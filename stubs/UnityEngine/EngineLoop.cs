@@ -588,11 +588,7 @@ namespace UnityEngine
             }
             if (type.IsValueType || IsSerializableClass(type))
             {
-                var copy = type.IsValueType ? value : NewSerializable(type);
-                if (type.IsValueType)
-                {
-                    copy = System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(value);
-                }
+                var copy = type.IsValueType ? System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(value) : NewSerializable(type);
                 foreach (var f in SerializedFields(type))
                 {
                     f.SetValue(copy, CloneValue(f.GetValue(value), f.FieldType, map, depth + 1));
