@@ -8,7 +8,7 @@ using Xunit;
 /// </summary>
 public class ComboTests : GameTest
 {
-    private const float Dt = 1f / 60f;
+    private const float Dt = Time.Step;
     private const string SkeletonJson = "{\"skeleton\":{\"name\":\"viking\"},\"slots\":[{\"name\":\"hair\"},{\"name\":\"beard\"},{\"name\":\"body\"}]," +
         "\"skins\":{\"default\":{},\"red\":{},\"blue\":{}},\"animations\":{\"a1\":{\"duration\":0.5},\"a2\":{\"duration\":0.6},\"a3\":{\"duration\":0.7},\"b1\":{\"duration\":0.4},\"b2\":{\"duration\":0.4}}}";
 
