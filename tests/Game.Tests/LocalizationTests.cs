@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Scenes;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +14,7 @@ public class LocalizationTests : GameTest
     [Fact]
     public void MenuLoadsEnglishAsCurrentAndFallbackAndASecondDictionaryLogs()
     {
-        Load("Menu");
+        Load(GameScenes.Menu);
 
         Assert.Equal("en", Dictionary.CurrentLanguage.Language);
         Assert.Equal(new[] { "en", "pl" }, Dictionary.AvailableLocalizationData.Select(d => d.Language));
@@ -27,10 +28,10 @@ public class LocalizationTests : GameTest
     [Fact]
     public void EnsureLocalizationExistsMakesOneDictionaryAcrossMenuLoads()
     {
-        Load("Menu");
+        Load(GameScenes.Menu);
         var first = Dictionary;
 
-        var log = Logged(() => Load("Menu", 2));
+        var log = Logged(() => Load(GameScenes.Menu, 2));
 
         Assert.Same(first, Dictionary);
         Assert.DoesNotContain("More than one", log);
@@ -39,7 +40,7 @@ public class LocalizationTests : GameTest
     [Fact]
     public void LookUpGivesTextSpriteAndRandomTextOfTheCurrentLanguage()
     {
-        Load("Menu");
+        Load(GameScenes.Menu);
 
         Assert.Equal("Time played: {0}", Dictionary.Get("menu.game_slots.game_time"));
         Assert.Equal("logo en", Dictionary.GetSprite("menu.logo").name);
@@ -51,7 +52,7 @@ public class LocalizationTests : GameTest
     [Fact]
     public void AMissingKeyIsLoggedForEachLanguageTriedAndReturnedAsIs()
     {
-        Load("Menu");
+        Load(GameScenes.Menu);
         Dictionary.ChangeLanguage("pl");
 
         string text = null;
@@ -72,7 +73,7 @@ public class LocalizationTests : GameTest
     [Fact]
     public void AKeyTheCurrentLanguageLacksComesFromEnglish()
     {
-        Load("Menu");
+        Load(GameScenes.Menu);
         var polish = Dictionary.AvailableLocalizationData.Single(d => d.Language == "pl");
         polish.TextAsset = new TextAsset("{\"menu.yes\": \"Tak\"}");
 
@@ -85,7 +86,7 @@ public class LocalizationTests : GameTest
     [Fact]
     public void ChangingLanguageUpdatesEveryRegisteredField()
     {
-        Load("Menu", 3); // the start has gone on to the Loading scene, which the labels then stay in
+        Load(GameScenes.Menu, 3); // the start has gone on to the Loading scene, which the labels then stay in
         var go = new GameObject("Labels");
         var text = go.AddComponent<Text>();
         go.AddComponent<RuntimeLocalizeField>().Key = "menu.yes";
@@ -106,7 +107,7 @@ public class LocalizationTests : GameTest
     [Fact]
     public void AnUnknownLanguageIsLoggedAndChangesNothing()
     {
-        Load("Menu");
+        Load(GameScenes.Menu);
         var text = new GameObject("Label").AddComponent<Text>();
         text.gameObject.AddComponent<RuntimeLocalizeField>().Key = "menu.yes";
 
