@@ -41,35 +41,35 @@ public class FloatOptionalRange
     /// <summary>
     /// A null field reads as 0. UseRange is checked before UseCurve.
     /// </summary>
-    public static implicit operator float(FloatOptionalRange sceneField)
+    public static implicit operator float(FloatOptionalRange range)
     {
-        if (sceneField == null)
+        if (range == null)
         {
             return 0;
         }
 
-        if (sceneField.UseRange)
+        if (range.UseRange)
         {
-            return sceneField.RangeValue.RandomValue;
+            return range.RangeValue.RandomValue;
         }
-        if (sceneField.UseCurve)
+        if (range.UseCurve)
         {
             // The curve starts at CurveStartTime on the first read only, and the state persists on
             // this instance.
-            if (sceneField._first)
+            if (range._first)
             {
-                sceneField._t = sceneField.CurveStartTime;
-                sceneField._first = false;
+                range._t = range.CurveStartTime;
+                range._first = false;
             }
-            var val = sceneField.Curve.Evaluate(sceneField._t);
-            sceneField._t += sceneField.CurveStepEachUse;
-            var keys = sceneField.Curve.keys;
+            var val = range.Curve.Evaluate(range._t);
+            range._t += range.CurveStepEachUse;
+            var keys = range.Curve.keys;
             // Time is clamped to between 0 and the last key's time. With start 0, step 0.5 and
             // last key 1, the reads are at 0, 0.5, 1, 1 and so on.
-            sceneField._t = Mathf.Clamp(sceneField._t, 0, keys[keys.Length - 1].time);
+            range._t = Mathf.Clamp(range._t, 0, keys[keys.Length - 1].time);
             return val;
         }
-        return sceneField.Value;
+        return range.Value;
     }
 
     /// <summary>
