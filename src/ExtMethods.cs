@@ -123,31 +123,31 @@ public static class ExtMethods
     }
 
     /// <summary>
-    /// This mirrors MaxElement. The variable named maxValue holds the smallest value found so far.
+    /// This mirrors MaxElement.
     /// </summary>
     public static T MinElement<T>(this IList<T> array, Func<T, float?> getValue) where T : class
     {
-        float maxValue = float.MaxValue;
-        int maxValueIndex = -1;
+        float minValue = float.MaxValue;
+        int minValueIndex = -1;
         for (int i = 0; i < array.Count; i++)
         {
             var item = array[i];
             var value = getValue(item);
             if(value == null)
                 continue;
-            if (value.Value < maxValue)
+            if (value.Value < minValue)
             {
-                maxValue = value.Value;
-                maxValueIndex = i;
+                minValue = value.Value;
+                minValueIndex = i;
             }
         }
 
-        if (maxValueIndex < 0)
+        if (minValueIndex < 0)
         {
             return null;
         }
 
-        return array[maxValueIndex];
+        return array[minValueIndex];
     }
 
     /// <summary>
