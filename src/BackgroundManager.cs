@@ -174,9 +174,9 @@ public class BackgroundManager : MonoBehaviour
             _nextBackgroundIndex = 1;
         }
 
-        public void Init(bool l)
+        public void Init(bool layouting)
         {
-            Layouting = l;
+            Layouting = layouting;
 			BackgroundsParentTransform = BackgroundsParent.transform;
 			foreach(Transform child in BackgroundsParentTransform)
             {

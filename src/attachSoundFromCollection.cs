@@ -11,11 +11,11 @@ public class attachSoundFromCollection : MonoBehaviour
     void Start()
     {
         eventType = GetComponent<SoundOnRuneBoardEvent>().Event;
-        AudioSource _source = GetComponent<AudioSource>();
-        SoundsToEventAutoAttache clip = ItemsTypeResources.Instance.GetClipForEvent(eventType);
-        _source.clip = clip.clip;
+        AudioSource source = GetComponent<AudioSource>();
+        SoundsToEventAutoAttache sound = ItemsTypeResources.Instance.GetClipForEvent(eventType);
+        source.clip = sound.clip;
         var soundEffect = GetComponent<SoundEffect>();
-        soundEffect.Volume = clip.Volume;
-        soundEffect.Pitch = clip.Pitch;
+        soundEffect.Volume = sound.Volume;
+        soundEffect.Pitch = sound.Pitch;
     }
 }
