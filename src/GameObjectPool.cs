@@ -289,7 +289,7 @@ public class GameObjectPool : MonoBehaviour {
 
     GameObject PrepareInstance(string prefabName, GameObject prefab)
     {
-        GameObject tmp = Instantiate(prefab) as GameObject;
+        GameObject tmp = Instantiate(prefab);
         tmp.name = prefabName;
 
         var resetRecipient = _componentCache.Get(tmp);
@@ -307,7 +307,7 @@ public class GameObjectPool : MonoBehaviour {
     /// </summary>
     void AddInstanceToEntry(string prefabName, GameObject prefab, ObjectPoolEntry entry)
     {
-        GameObject tmp = Instantiate(prefab) as GameObject;
+        GameObject tmp = Instantiate(prefab);
         tmp.name = prefabName;
 
         var resetRecipient = _componentCache.Get(tmp);
@@ -784,7 +784,7 @@ public class GameObjectPool : MonoBehaviour {
         {
             // create a new one
 
-            GameObject newGo = Instantiate(entry.Prefab) as GameObject;
+            GameObject newGo = Instantiate(entry.Prefab);
             // The suffix keeps the name from matching the pool key; ResetableMonoBehviour returns
             // objects by ObjectPoolName, not by the object's name.
             newGo.name = newGo.name + "_not_pooled";
@@ -868,7 +868,7 @@ public class GameObjectPool : MonoBehaviour {
         {
             // create a new one
 
-            GameObject newGo = Instantiate(entry.Prefab) as GameObject;
+            GameObject newGo = Instantiate(entry.Prefab);
             newGo.name = newGo.name + "_not_pooled";
 
             var resetRecipient = _componentCache.Get(newGo);
