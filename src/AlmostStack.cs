@@ -44,8 +44,7 @@ public class AlmostStack<T>
     {
         if (items.Count > 0)
         {
-            T item = items[items.Count - 1];
-            return item;
+            return items[items.Count - 1];
         }
         return default(T);
     }

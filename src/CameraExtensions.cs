@@ -15,16 +15,14 @@ public static class CameraExtensions
     {
         float screenAspect = (float)Screen.width / (float)Screen.height;
         float cameraHeight = camera.orthographicSize * 2;
-        Bounds bounds = new Bounds(
+        return new Bounds(
             camera.transform.position,
             new Vector3(cameraHeight * screenAspect, cameraHeight, 0));
-        return bounds;
     }
 
     public static bool CanCameraSeeMe(this Transform transform)
     {
-        var position = transform.position;
-        return position.CanCameraSeeMe();
+        return transform.position.CanCameraSeeMe();
     }
     
     /// <summary>

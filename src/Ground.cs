@@ -46,8 +46,7 @@ public class Ground : MonoBehaviour
 	public Vector3 GetRandomPosition()
 	{
 		// Ranges are local; the random point is converted to world space per call.
-		var position = Transform.TransformPoint(new Vector3(XRange.RandomValue, YRange.RandomValue, ZRange.RandomValue));
-		return position;
+		return Transform.TransformPoint(new Vector3(XRange.RandomValue, YRange.RandomValue, ZRange.RandomValue));
 	}
 
 	public Range GetTransformedZRange()

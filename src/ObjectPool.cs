@@ -44,8 +44,7 @@ public class ObjectPool<T> where T : class, IResetable, new()
             return obj;
         }
 
-        var newObj = new T();
-        return newObj;
+        return new T();
     }
 
     /// <summary>

@@ -32,9 +32,8 @@ public class TurnOffSkeletonWhenInvisible : MonoBehaviour
 		// StartEnabled is applied one frame late. Update does nothing until _inited is set.
 		yield return null;
 		{
-			bool isEnabled = this.SkeletonAnimation.enabled = StartEnabled;
 			// _visible mirrors the enabled state, so Update only writes on a change.
-			_visible = isEnabled;
+			_visible = this.SkeletonAnimation.enabled = StartEnabled;
 
 		}
 		Transform = transform;
@@ -55,8 +54,7 @@ public class TurnOffSkeletonWhenInvisible : MonoBehaviour
 			}
 			else
 			{
-				bool isEnabled =this.SkeletonAnimation.enabled = true;
-				_visible = isEnabled;
+				_visible = this.SkeletonAnimation.enabled = true;
 				
 			}
 		}
@@ -64,8 +62,7 @@ public class TurnOffSkeletonWhenInvisible : MonoBehaviour
 		{
 			if (_visible)
 			{
-				bool isEnabled = this.SkeletonAnimation.enabled = false;
-				_visible = isEnabled;
+				_visible = this.SkeletonAnimation.enabled = false;
 			}
 			else
 			{
