@@ -106,7 +106,7 @@ public class ClanPanel : MonoBehaviour
 			// The confirm button does nothing on the clan that is already active.
 			if (currentSelected != null && !currentSelected.isCurrentlyActive)
 			{
-				if(player.InputPlayer.GetButtonDown(57))
+				if(player.InputPlayer.GetButtonDown(RewiredConsts.Action.SelectClan))
 				{
 					if (currentSelected.isDiscovered)
 					{
@@ -142,8 +142,8 @@ public class ClanPanel : MonoBehaviour
 
 			// Either close button saves, but only when the clan or coins changed since the panel
 			// opened; otherwise it just closes.
-			if (player.InputPlayer.GetButtonDown(46) ||
-				player.InputPlayer.GetButtonDown(29))
+			if (player.InputPlayer.GetButtonDown(RewiredConsts.Action.Pause) ||
+				player.InputPlayer.GetButtonDown(RewiredConsts.Action.UICancel))
 			{
 				//zapiszmy stan rzeczy i zamknijmy
 				_isSaving = true;
