@@ -25,7 +25,7 @@ public class LevelCutscene : ScriptableObject
 
         bool result = false;
         // A cutscene that adds no status can pass every time its requirements are met.
-        if(string.IsNullOrEmpty((string)this.storyAddAfterCutscene) || !gameProfile.storyStatuses.Contains((string)this.storyAddAfterCutscene))
+        if(string.IsNullOrEmpty(this.storyAddAfterCutscene) || !gameProfile.storyStatuses.Contains(this.storyAddAfterCutscene))
         {
             result = this.cutsceneRequierements.IsMet(gameProfile);
         }

@@ -13,7 +13,7 @@ public class MakeSureRewiredInputExists : MonoBehaviour
         GameObject input = GameObject.Find("Rewired Input Manager");
         if (input == null)
         {
-            input = (GameObject)Instantiate(InputManagerPrefab);
+            input = Instantiate(InputManagerPrefab);
             // The name is set so the lookup above finds this instance next time.
             input.name = "Rewired Input Manager";
         }

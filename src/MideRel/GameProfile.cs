@@ -257,9 +257,8 @@ namespace MideRel
                 {
                     //if there is a file
 
-                    LoadProfile<GameProfile>(slotName, p =>
+                    LoadProfile<GameProfile>(slotName, profile =>
                     {
-                        GameProfile profile = p as GameProfile;
                         if (profile != null)
                         {
                             string gameTime = profile.GetGameTime();
