@@ -316,8 +316,7 @@ namespace MideRel
 
 
             // Seconds are passed in but the format has no slot for them, so they never show.
-            string desc = string.Format("{0}h {1}m", hourstr, minstr, span.Seconds.ToString("00"));
-            return desc;
+            return string.Format("{0}h {1}m", hourstr, minstr, span.Seconds.ToString("00"));
         }
 
         public void OnBeforeSerialize()

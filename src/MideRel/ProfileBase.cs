@@ -122,8 +122,7 @@ namespace MideRel
         {
             // The path is the profile name unchanged, so the profile name alone decides which file
             // is used.
-            string returnStr = profileName;
-            return returnStr;
+            return profileName;
         }
     }
 

@@ -152,9 +152,7 @@ namespace MideRel
                         // Writes the padded last block. Without it, ToArray would miss the tail.
                         lcsEncryptedStream.FlushFinalBlock();
 
-                        string strResult = Convert.ToBase64String(lmsOutPut.ToArray());
-
-                        return strResult;
+                        return Convert.ToBase64String(lmsOutPut.ToArray());
                     }
                 }
             }
@@ -171,8 +169,7 @@ namespace MideRel
         /// </summary>
         static private byte[] GetIV()
         {
-            byte[] bytResult = Encoding.UTF8.GetBytes(strSalt);
-            return bytResult;
+            return Encoding.UTF8.GetBytes(strSalt);
         }
 
         /// <summary>
@@ -203,9 +200,7 @@ namespace MideRel
                         // Encrypt.
                         using (StreamReader lsrDecryptedStream = new StreamReader(lcsDecryptedStream))
                         {
-                            string lstrResult = lsrDecryptedStream.ReadToEnd();
-
-                            return lstrResult;
+                            return lsrDecryptedStream.ReadToEnd();
                         }
                     }
                 }
