@@ -72,8 +72,7 @@ public class ClanManager : MonoBehaviour
 
     public VikingDefinition GetSpecificViking(VikingTypes type, VikingSex sex)
     {
-        VikingDefinition viking = null;
-        viking = _currentClan.GetSpecificViking(type, sex);
+        VikingDefinition viking = _currentClan.GetSpecificViking(type, sex);
 
         // The fallback is tried only when the current clan returns null. The result can still be
         // null.
@@ -87,8 +86,7 @@ public class ClanManager : MonoBehaviour
 
     public VikingDefinition GetSpecificViking(VikingTypes type, VikingSex sex, out ClanDefinitonsData clan)
     {
-        VikingDefinition viking = null;
-        viking = _currentClan.GetSpecificViking(type, sex);
+        VikingDefinition viking = _currentClan.GetSpecificViking(type, sex);
 
         // When the fallback is used, clan reports the fallback clan even if it also found nothing.
         if (viking == null)

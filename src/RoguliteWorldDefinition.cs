@@ -43,8 +43,7 @@ public class RoguliteWorldDefinition : ScriptableObject, ISerializationCallbackR
     /// </summary>
     public RoguliteLevel RollLevelSingleGuaranteed(List<RoguliteLevel> levelsCollection, List<RoguliteLevel> usedLevels)
     {
-        var tmpLevels = new List<RoguliteLevel>();
-        tmpLevels = levelsCollection.Except(usedLevels).ToList();
+        var tmpLevels = levelsCollection.Except(usedLevels).ToList();
         float maxVal = 0;
         for (int i = 0; i < tmpLevels.Count; i++)
         {

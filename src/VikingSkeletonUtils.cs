@@ -9,9 +9,7 @@ public class VikingSkeletonUtils
         var slots = animation.Skeleton.Slots.Items;
         var count = animation.Skeleton.Slots.Count;
 
-        var slotsName = new List<string>();
-
-        slotsName = ClanManager.Instance.VikingSlotsToColor;
+        var slotsName = ClanManager.Instance.VikingSlotsToColor;
 
         // Only the slots listed by ClanManager are tinted. Names the skeleton lacks give null and
         // are skipped.

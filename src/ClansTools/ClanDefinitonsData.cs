@@ -129,9 +129,7 @@ namespace ClansTools
                     females.Add(availableList[i]);
                 }
             }
-            bool male = false;
-
-            male = Random.value < maleChance;
+            bool male = Random.value < maleChance;
 
             // If one side is empty, the roll is overridden so the pick comes from the other side.
             // If both are empty, the female list is used.

@@ -52,9 +52,6 @@ namespace DFVAchievements
 
         public void ReportXbox(AchievementStatsChangedArgs args)
         {
-            float percent = 0;
-            percent = args.valueChange;
-
             Debug.LogFormat("reporting achievement id {0}, {1} value {2}", id, type, args.value);
         }
 
