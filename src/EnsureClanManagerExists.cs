@@ -9,9 +9,9 @@ public class EnsureClanManagerExists : MonoBehaviour
         // its own Awake.
         if(ClanManager.Instance == null)
         {
-            GameObject obj = Instantiate(prefab);
+            GameObject clanManager = Instantiate(prefab);
             // Kept at the scene root.
-            obj.transform.parent = null;
+            clanManager.transform.parent = null;
         }
     }
 }

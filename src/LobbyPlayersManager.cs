@@ -215,7 +215,7 @@ public class LobbyPlayersManager : MonoBehaviour
             {
                 
                 // The same strength is used for every motor of each joystick.
-                float stringStrength = setting.MotorSpeed;
+                float requestedStrength = setting.MotorSpeed;
                 float currentStrength = 0;
 
 
@@ -230,11 +230,11 @@ public class LobbyPlayersManager : MonoBehaviour
 
                 // A weaker request never cuts short a stronger running vibration. For example,
                 // with a motor at 0.8, a request of 0.5 is ignored.
-                if (currentStrength < stringStrength)
+                if (currentStrength < requestedStrength)
                 {
                     for (int i = 0; i < j.vibrationMotorCount; i++)
                     {
-                        j.SetVibration(i, stringStrength, setting.Duration,false);
+                        j.SetVibration(i, requestedStrength, setting.Duration,false);
                     }
                 }
             }

@@ -110,16 +110,16 @@ public class MapExpSlider : MonoBehaviour, IHaveEventHub<MapExpSlider, GloryBarE
     {
     }
 
-    void SliderOnUpdate(float obj)
+    void SliderOnUpdate(float value)
     {
-        slider.value = obj;
+        slider.value = value;
         // Progress is written to the profile on every tween step, so leaving the scene mid-tween
         // keeps the partial value.
-        GameProfileManager.Instance.gameProfile.expSliderValue = obj;
+        GameProfileManager.Instance.gameProfile.expSliderValue = value;
 
         // Only one milestone is crossed per update; a large single step past several milestones
         // levels up once on this step, and later steps handle the rest.
-        if (obj >= slider.maxValue)
+        if (value >= slider.maxValue)
         {
             EventHub.Invoke(this, new GloryBarEventArgs(GloryBarEvents.NewLevel));
 

@@ -38,9 +38,9 @@ public class MapPlayerStats : MonoBehaviour
         LobbyPlayersManager.Instance.PlayerDisconnected.Add(PlayerRemoved);
     }
 
-    private void PlayerRemoved(LobbyPlayer obj)
+    private void PlayerRemoved(LobbyPlayer removedPlayer)
     {
-        if (player == obj)
+        if (player == removedPlayer)
         {
             gameObject.SetActive(false);
         }

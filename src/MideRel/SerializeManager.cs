@@ -56,9 +56,9 @@ namespace MideRel
             // Base64 output from Encrypt is ASCII, so this encoding loses nothing.
             byte[] fileContentBytes = Encoding.ASCII.GetBytes(stringObjectJson);
 
-            bool result2 = Steamworks.SteamRemoteStorage.FileWrite(fileName, fileContentBytes, fileContentBytes.Length);
+            bool written = Steamworks.SteamRemoteStorage.FileWrite(fileName, fileContentBytes, fileContentBytes.Length);
 
-            Debug.Log("Steam save: " + result2);
+            Debug.Log("Steam save: " + written);
 
             if (SaveResult != null)
             {

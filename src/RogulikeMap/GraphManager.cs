@@ -34,10 +34,10 @@ namespace RogulikeMap
             return Manager;
         }
 
-        void add_vertex(MapPoint name, Dictionary<MapPoint, int> edges)
+        void add_vertex(MapPoint point, Dictionary<MapPoint, int> edges)
         {
             // Adding the same point again replaces its edges.
-            vertices[name] = edges;
+            vertices[point] = edges;
         }
 
         public int Length(MapPoint start, MapPoint finish)

@@ -141,9 +141,9 @@ namespace RogulikeMap
                 listSpecial.Remove(currentLevel);
             }
 
-            List<RoguliteLevel> levelList1 = GenerateRandomList(roguliteMapSpecification.EasyLevels, this.worldDefinition.EasyLevels);
-            List<RoguliteLevel> levelList2 = GenerateRandomList(roguliteMapSpecification.StandardLevels, this.worldDefinition.StandardLevels);
-            List<RoguliteLevel> levelList3 = GenerateRandomList(roguliteMapSpecification.HardLevels, this.worldDefinition.HardLevels);
+            List<RoguliteLevel> easyLevelList = GenerateRandomList(roguliteMapSpecification.EasyLevels, this.worldDefinition.EasyLevels);
+            List<RoguliteLevel> standardLevelList = GenerateRandomList(roguliteMapSpecification.StandardLevels, this.worldDefinition.StandardLevels);
+            List<RoguliteLevel> hardLevelList = GenerateRandomList(roguliteMapSpecification.HardLevels, this.worldDefinition.HardLevels);
 
             // Remaining nodes are filled in dictionary order: easy levels first, then standard,
             // then hard. Nodes left after all lists run out keep no level.
@@ -154,25 +154,25 @@ namespace RogulikeMap
                 if (specialPoints.Contains(point))
                     continue;
 
-                if (levelList1.Count > 0)
+                if (easyLevelList.Count > 0)
                 {
-                    currentLevel = levelList1.PickRandom();
+                    currentLevel = easyLevelList.PickRandom();
                     point.GenerateLevel(currentLevel);
-                    levelList1.Remove(currentLevel);
+                    easyLevelList.Remove(currentLevel);
                 }
 
-                else if (levelList2.Count > 0)
+                else if (standardLevelList.Count > 0)
                 {
-                    currentLevel = levelList2.PickRandom();
+                    currentLevel = standardLevelList.PickRandom();
 
                     point.GenerateLevel(currentLevel);
-                    levelList2.Remove(currentLevel);
+                    standardLevelList.Remove(currentLevel);
                 }
-                else if (levelList3.Count > 0)
+                else if (hardLevelList.Count > 0)
                 {
-                    currentLevel = levelList3.PickRandom();
+                    currentLevel = hardLevelList.PickRandom();
                     point.GenerateLevel(currentLevel);
-                    levelList3.Remove(currentLevel);
+                    hardLevelList.Remove(currentLevel);
                 }
 
             }
@@ -224,15 +224,15 @@ namespace RogulikeMap
             {
                 // The pending set is copied and cleared because AddNode writes new children into
                 // nodesToAdd during the loop.
-                Dictionary<Vector2, MapPoint> tempo = new Dictionary<Vector2, MapPoint>();
+                Dictionary<Vector2, MapPoint> nodesThisWave = new Dictionary<Vector2, MapPoint>();
                 foreach (var node in nodesToAdd)
                 {
-                    tempo.Add(node.Key, node.Value);
+                    nodesThisWave.Add(node.Key, node.Value);
                 }
                 nodesToAdd.Clear();
 
                 //temp list to restart foreach loop
-                foreach (var node in tempo)
+                foreach (var node in nodesThisWave)
                 {
                     MapPoint checkSpawn = AddNode(node.Value, node.Key, mapSpecification);
 
@@ -575,14 +575,14 @@ namespace RogulikeMap
         }
         List<KeyValuePair<MapPoint, int>> TakeFromList(List<KeyValuePair<MapPoint, int>> list, int count)
         {
-            List<KeyValuePair<MapPoint, int>> reversed = new List<KeyValuePair<MapPoint, int>>();
+            List<KeyValuePair<MapPoint, int>> taken = new List<KeyValuePair<MapPoint, int>>();
             for (int i = 0; i < list.Count; i++)
             {
                 if (i >= count)
                     break;
-                reversed.Add(list[i]);
+                taken.Add(list[i]);
             }
-            return reversed;
+            return taken;
         }
 
         public MapSerialized Serialize()

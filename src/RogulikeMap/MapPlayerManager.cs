@@ -134,11 +134,11 @@ namespace RogulikeMap
 		/// Hides the avatar of a disconnected player and re-targets the camera to a remaining one.
 		/// Only the first match is handled.
 		/// </summary>
-		private void PlayerRemoved(LobbyPlayer obj)
+		private void PlayerRemoved(LobbyPlayer removedPlayer)
 		{
 			foreach (var item in Valkyries)
 			{
-				if (item.player == obj)
+				if (item.player == removedPlayer)
 				{
 					item.player = null;
 					item.gameObject.SetActive(false);
@@ -148,7 +148,7 @@ namespace RogulikeMap
 			}
 			foreach (var item in Vikings)
 			{
-				if (item.player == obj)
+				if (item.player == removedPlayer)
 				{
 					item.player = null;
 					item.gameObject.SetActive(false);

@@ -73,9 +73,9 @@ namespace RogulikeMap
 
             if (level.icon != null)
             {
-                GameObject gat = Object.Instantiate(level.icon);
-                gat.transform.SetParent(encounter.transform);
-                gat.transform.localPosition = Vector3.zero;
+                GameObject icon = Object.Instantiate(level.icon);
+                icon.transform.SetParent(encounter.transform);
+                icon.transform.localPosition = Vector3.zero;
             }
         }
 
