@@ -145,12 +145,12 @@ namespace DFVAchievements
                     if(args.actorGuid != System.Guid.Empty)
                     {
                         _differentVikingsKill.Add(args.actorGuid);
-                        int c = _differentVikingsKill.Count();
+                        int distinctKills = _differentVikingsKill.Count();
                         // Only a new best distinct count is reported. For example 3 distinct kills
                         // this level against a saved best of 5 raises nothing.
-                        if(c > _differentVikingBest)
+                        if(distinctKills > _differentVikingBest)
                         {
-                            _differentVikingBest = c;
+                            _differentVikingBest = distinctKills;
                             OnValueChanged(AchievementReportType.SumDifferentVikingKilles, _differentVikingBest, _differentVikingBest);
                         }
                     }

@@ -12,7 +12,7 @@ namespace RogulikeMap
 
         public static GraphManager Create(Dictionary<UnityEngine.Vector2, MapPoint> map)
         {
-            GraphManager Manager = new GraphManager();
+            GraphManager manager = new GraphManager();
 
             foreach (var mp in map)
             {
@@ -27,11 +27,11 @@ namespace RogulikeMap
                 if (point.right != null)
                     neighbours.Add(point.right, 1);
 
-                Manager.add_vertex(point, neighbours);
+                manager.add_vertex(point, neighbours);
             }
 
 
-            return Manager;
+            return manager;
         }
 
         void add_vertex(MapPoint point, Dictionary<MapPoint, int> edges)
