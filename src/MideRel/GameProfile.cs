@@ -257,9 +257,8 @@ namespace MideRel
                 {
                     //if there is a file
 
-                    LoadProfile<GameProfile>(slotName, p =>
+                    LoadProfile<GameProfile>(slotName, profile =>
                     {
-                        GameProfile profile = p as GameProfile;
                         if (profile != null)
                         {
                             string gameTime = profile.GetGameTime();
@@ -317,8 +316,7 @@ namespace MideRel
 
 
             // Seconds are passed in but the format has no slot for them, so they never show.
-            string desc = string.Format("{0}h {1}m", hourstr, minstr, span.Seconds.ToString("00"));
-            return desc;
+            return string.Format("{0}h {1}m", hourstr, minstr, span.Seconds.ToString("00"));
         }
 
         public void OnBeforeSerialize()

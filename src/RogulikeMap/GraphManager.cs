@@ -12,7 +12,7 @@ namespace RogulikeMap
 
         public static GraphManager Create(Dictionary<UnityEngine.Vector2, MapPoint> map)
         {
-            GraphManager Manager = new GraphManager();
+            GraphManager manager = new GraphManager();
 
             foreach (var mp in map)
             {
@@ -27,17 +27,17 @@ namespace RogulikeMap
                 if (point.right != null)
                     neighbours.Add(point.right, 1);
 
-                Manager.add_vertex(point, neighbours);
+                manager.add_vertex(point, neighbours);
             }
 
 
-            return Manager;
+            return manager;
         }
 
-        void add_vertex(MapPoint name, Dictionary<MapPoint, int> edges)
+        void add_vertex(MapPoint point, Dictionary<MapPoint, int> edges)
         {
             // Adding the same point again replaces its edges.
-            vertices[name] = edges;
+            vertices[point] = edges;
         }
 
         public int Length(MapPoint start, MapPoint finish)
