@@ -26,8 +26,7 @@ public class SoundEffectSFXClip:SoundEffect,IResetable{
 		_source.enabled=true;
 		_source.pitch=Pitch.RandomValue;
 		_source.volume=Volume.RandomValue;
-		var clip=SFX.Clip;
-		_source.PlayOneShot(clip);
+		_source.PlayOneShot(SFX.Clip);
 		StartCoroutine(_trackDisable());
 	}
 

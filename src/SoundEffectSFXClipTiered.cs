@@ -18,8 +18,7 @@ public class SoundEffectSFXClipTiered:SoundEffect{
 	/// and a negative tier plays the first.
 	/// </summary>
 	public void PlayTiered(int tier){
-		var source=_source;//looks like some of the sources have been destroyed, added this to avoid crashes
-		if(source==null){return;}
+		if(_source==null){return;}//looks like some of the sources have been destroyed, added this to avoid crashes
 		_source.enabled=true;
 		_source.PlayOneShot(SFX.Clips[Mathf.Clamp(tier,0,SFX.Clips.Length-1)]);
 		StartCoroutine(_trackDisable());

@@ -45,8 +45,7 @@ public class PerformanceKillingSwoll : BaseMeshEffect
             v.x += x;
             v.y += y;
             vt.position = v;
-            var newColor = color;
-            vt.color = newColor;
+            vt.color = color;
             verts[i] = vt;
         }
     }
