@@ -15,8 +15,8 @@ public class BloodSplatterSpawner : MonoBehaviour {
 
     public GameObject GetSplatter(Vector3 position) {
 	    // A pool name is picked at random for each splatter.
-	    var path=splatterObjectPoolNames.PickRandom();
-        GameObject go=GameObjectPool.I.GetObjectForType(path,false);
+	    var poolName=splatterObjectPoolNames.PickRandom();
+        GameObject go=GameObjectPool.I.GetObjectForType(poolName,false);
         // Y is fixed at 0.005 so the sprite sits just above the ground plane.
         Vector3 groundPosition=new Vector3(position.x, 0.005f, position.z);// On the ground regardless of the enemy position
 
