@@ -146,9 +146,9 @@ public class EffectCounter<T> : IEffectCounter{
 	private static AlmostStack<EffectCounter<T>> pool=new AlmostStack<EffectCounter<T>>();
 	public static EffectCounter<T> Get(TimedEffect<T> effect, float scale=1f){
 		if(pool.Count>0){
-			var val=pool.Pop();
-			val.Init(effect,scale);
-			return val;
+			var counter=pool.Pop();
+			counter.Init(effect,scale);
+			return counter;
 		}else{
 			return new EffectCounter<T>(effect,scale);
 		}
