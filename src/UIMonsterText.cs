@@ -40,7 +40,7 @@ public class MonsterText : Text
 	protected override void OnEnable()
 	{
 		// Reading canvas fills the Graphic's cached canvas before it is handed to the registry.
-		var test = canvas;
+		_ = canvas;
 		GraphicRegistry.RegisterGraphicForCanvas(canvas, this);
 	}
 
