@@ -27,11 +27,11 @@ public class Combo {
 	private bool _timeRangeIsOn;
 	public GenericEvent<Combo> TimeRangeOn=new GenericEvent<Combo>();
 
-	public Combo(ComboDefinition data, SkeletonAnimation skeleton=null) {
-		Definition=data;
-		Steps=new List<ComboStep>(data.Steps.Count);
-		for(var i=0;i<data.Steps.Count;i++){
-			Steps.Add(new ComboStep(data.Steps[i],skeleton));
+	public Combo(ComboDefinition definition, SkeletonAnimation skeleton=null) {
+		Definition=definition;
+		Steps=new List<ComboStep>(definition.Steps.Count);
+		for(var i=0;i<definition.Steps.Count;i++){
+			Steps.Add(new ComboStep(definition.Steps[i],skeleton));
 		}
 
 		_stepIndex=-1;
