@@ -36,13 +36,13 @@ public class SaveFailedIndicator : MonoBehaviour
 
         gameObject.SetActive(true);
     }
-    public void Show(Action OnTryAgain)
+    public void Show(Action onTryAgain)
     {
         CorruptedGlobal.SetActive(false);
         UnableToSave.SetActive(true);
 
         gameObject.SetActive(true);
-        this._onTryAgain = OnTryAgain;
+        this._onTryAgain = onTryAgain;
     }
 
     /// <summary>
