@@ -100,10 +100,10 @@ namespace MideRel
             SerializeManager.Instance.StoreObjectToFile(this, GetPath(profileName), result,failed,desc);
         }
 
-        public static void Delete(string profile, Action result)
+        public static void Delete(string profileName, Action result)
         {
-            string path = GetPath(profile);
-            Exists(profile, r =>
+            string path = GetPath(profileName);
+            Exists(profileName, r =>
             {
                 // If there is no file to delete, the callback is invoked directly instead of
                 // calling SerializeManager.Delete.
