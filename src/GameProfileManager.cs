@@ -247,11 +247,11 @@ public class GameProfileManager : MonoBehaviour
 
     public void CleanPlayersVikings()
     {
-        var profs = LobbyPlayersManager.Instance.LobbyPlayers;
+        var lobbyPlayers = LobbyPlayersManager.Instance.LobbyPlayers;
         
-        for (int i = 0; i < profs.Count; i++)
+        for (int i = 0; i < lobbyPlayers.Count; i++)
         {
-            var player = profs[i];
+            var player = lobbyPlayers[i];
             player.profile.storedViking = new StoredViking();
         }
         GameProfileManager.Instance.gameProfile.followers = new List<StoredFollower>();
@@ -260,11 +260,11 @@ public class GameProfileManager : MonoBehaviour
 
     public void CleanPlayersStatistics()
     {
-        var profs = LobbyPlayersManager.Instance.LobbyPlayers;
+        var lobbyPlayers = LobbyPlayersManager.Instance.LobbyPlayers;
         
-        for (int i = 0; i < profs.Count; i++)
+        for (int i = 0; i < lobbyPlayers.Count; i++)
         {
-            var player = profs[i];
+            var player = lobbyPlayers[i];
             player.profile.levelStatistics = new LevelStatistics();
         }
     }

@@ -16,15 +16,15 @@ public class PortalHandler : MonoBehaviour
 
 	private void Start()
 	{
-		var s = GameProfileManager.Instance.gameProfile.storyStatuses;
+		var storyStatuses = GameProfileManager.Instance.gameProfile.storyStatuses;
 		// Already closed in an earlier session: just hide it, without replaying the closing
 		// action.
-		if (s.Contains(StatusAfterClosed))
+		if (storyStatuses.Contains(StatusAfterClosed))
 		{
 			GetComponentInParent<RogulikeMap.MapPoint>().closed = true;
 			gameObject.SetActive(false);
 		}
-		else if (s.Contains(PortalCloseOnStatus))
+		else if (storyStatuses.Contains(PortalCloseOnStatus))
 		{
 			GetComponentInParent<RogulikeMap.MapPoint>().closed = true;
 			portalClose.Invoke(null);

@@ -111,18 +111,18 @@ public class RoguliteWorldDefinition : ScriptableObject, ISerializationCallbackR
     {
         get
         {
-            List<RoguliteLevel> a = new List<RoguliteLevel>();
-            a.Add(tileZeroLevel);
+            List<RoguliteLevel> levels = new List<RoguliteLevel>();
+            levels.Add(tileZeroLevel);
             foreach (RoguliteLevelUnlockable lev in bossLevels)
             {
-                a.Add(lev);
+                levels.Add(lev);
             }
-            a.AddRange(EasyLevels);
-            a.AddRange(StandardLevels);
-            a.AddRange(HardLevels);
-            a.AddRange(SpecialLevels);
-            a.AddRange(EndingLevels);
-            return a;
+            levels.AddRange(EasyLevels);
+            levels.AddRange(StandardLevels);
+            levels.AddRange(HardLevels);
+            levels.AddRange(SpecialLevels);
+            levels.AddRange(EndingLevels);
+            return levels;
         }
     }
 

@@ -173,10 +173,10 @@ namespace RogulikeMap
 			clanImage.sprite = clanData.image;
 			clanName.text = clanData.clanDisplayName;
 
-			bool button = GameProfileManager.Instance.globalProfile.unlockedClans.Count > 1;
+			bool canSwitchClan = GameProfileManager.Instance.globalProfile.unlockedClans.Count > 1;
 			foreach (var item in changeClanButtons)
 			{
-				item.SetActive(button);
+				item.SetActive(canSwitchClan);
 			}
 		}
 
@@ -401,9 +401,9 @@ namespace RogulikeMap
 					if (GameGlobals.Global.blockUserInput)
 					{ break; }
 
-					LobbyPlayer item = lobbyPlayers[playerId];
+					LobbyPlayer lobbyPlayer = lobbyPlayers[playerId];
 
-					Player player = item.InputPlayer;
+					Player player = lobbyPlayer.InputPlayer;
 					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.MoveForward) && currentPoint != null)
 					{
 						if (currentPoint.up != null)
@@ -455,7 +455,7 @@ namespace RogulikeMap
 								if (r == MessageBox.DialogResult.Yes)
 								{
 									GameGlobals.Global.blockUserInputCinematic = false;
-									TestToEnterSelectedPointOnMap(currentPoint, item);
+									TestToEnterSelectedPointOnMap(currentPoint, lobbyPlayer);
 									return;
 								}
 								else
@@ -472,11 +472,11 @@ namespace RogulikeMap
 								}
 
 
-							}, item, LocalizationDictionary.I.Get("menu.map.pendingUpgrade"), MessageBox.DialogType.YesNo, new string[] { "menu.map.enterLevel", "menu.map.enterUpgrade" });
+							}, lobbyPlayer, LocalizationDictionary.I.Get("menu.map.pendingUpgrade"), MessageBox.DialogType.YesNo, new string[] { "menu.map.enterLevel", "menu.map.enterUpgrade" });
 						}
 						else
 						{
-							TestToEnterSelectedPointOnMap(currentPoint, item);
+							TestToEnterSelectedPointOnMap(currentPoint, lobbyPlayer);
 						}
 					}
 					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Back))
