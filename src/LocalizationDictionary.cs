@@ -202,7 +202,7 @@ public class LocalizationDictionary : MonoBehaviour
     {
         foreach (var ld in LocalizationData)
         {
-            var ci = System.Globalization.CultureInfo.CreateSpecificCulture(ld.cultureInfoCode);
+            System.Globalization.CultureInfo.CreateSpecificCulture(ld.cultureInfoCode);
         }
 
         Debug.Log("Culture info ok");
