@@ -9,13 +9,13 @@ public class VikingSkeletonUtils
         var slots = animation.Skeleton.Slots.Items;
         var count = animation.Skeleton.Slots.Count;
 
-        var slotsName = ClanManager.Instance.VikingSlotsToColor;
+        var slotNames = ClanManager.Instance.VikingSlotsToColor;
 
         // Only the slots listed by ClanManager are tinted. Names the skeleton lacks give null and
         // are skipped.
-        foreach (var slot in slotsName)
+        foreach (var slotName in slotNames)
         {
-            var characterSlot = animation.Skeleton.FindSlot(slot);
+            var characterSlot = animation.Skeleton.FindSlot(slotName);
             characterSlot?.SetColor(color);
         }
     }

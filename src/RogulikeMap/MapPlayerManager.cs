@@ -280,19 +280,19 @@ namespace RogulikeMap
 			List<Transform> transforms = new List<Transform>();
 			if (LobbyPlayersManager.Instance.LobbyPlayers.Count > 0)
 			{
-				foreach (var player in Vikings)
+				foreach (var avatar in Vikings)
 				{
-					if (player.gameObject.activeInHierarchy && player.player != null)
+					if (avatar.gameObject.activeInHierarchy && avatar.player != null)
 					{
-						transforms.Add(player.transform);
+						transforms.Add(avatar.transform);
 						return transforms.ToArray();
 					}
 				}
-				foreach (var player in Valkyries)
+				foreach (var avatar in Valkyries)
 				{
-					if (player.gameObject.activeInHierarchy && player.player != null)
+					if (avatar.gameObject.activeInHierarchy && avatar.player != null)
 					{
-						transforms.Add(player.transform);
+						transforms.Add(avatar.transform);
 						return transforms.ToArray();
 					}
 				}
