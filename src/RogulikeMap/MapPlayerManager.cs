@@ -548,12 +548,7 @@ namespace RogulikeMap
 					}
 
 
-					bool cheat = false;
-					if (GameGlobals.Cheats.levelUnlocking)
-					{
-						cheat = true;
-					}
-					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Select) && cheat && currentPoint != null)
+					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Select) && GameGlobals.Cheats.levelUnlocking && currentPoint != null)
 					{
 						currentPoint.Unlock(false);
 						int exp = regionExpData.GetExp(currentPoint.level.levelClass);
