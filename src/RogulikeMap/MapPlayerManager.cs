@@ -173,10 +173,10 @@ namespace RogulikeMap
 			clanImage.sprite = clanData.image;
 			clanName.text = clanData.clanDisplayName;
 
-			bool button = GameProfileManager.Instance.globalProfile.unlockedClans.Count > 1;
+			bool canSwitchClan = GameProfileManager.Instance.globalProfile.unlockedClans.Count > 1;
 			foreach (var item in changeClanButtons)
 			{
-				item.SetActive(button);
+				item.SetActive(canSwitchClan);
 			}
 		}
 
@@ -280,19 +280,19 @@ namespace RogulikeMap
 			List<Transform> transforms = new List<Transform>();
 			if (LobbyPlayersManager.Instance.LobbyPlayers.Count > 0)
 			{
-				foreach (var player in Vikings)
+				foreach (var avatar in Vikings)
 				{
-					if (player.gameObject.activeInHierarchy && player.player != null)
+					if (avatar.gameObject.activeInHierarchy && avatar.player != null)
 					{
-						transforms.Add(player.transform);
+						transforms.Add(avatar.transform);
 						return transforms.ToArray();
 					}
 				}
-				foreach (var player in Valkyries)
+				foreach (var avatar in Valkyries)
 				{
-					if (player.gameObject.activeInHierarchy && player.player != null)
+					if (avatar.gameObject.activeInHierarchy && avatar.player != null)
 					{
-						transforms.Add(player.transform);
+						transforms.Add(avatar.transform);
 						return transforms.ToArray();
 					}
 				}
@@ -401,9 +401,9 @@ namespace RogulikeMap
 					if (GameGlobals.Global.blockUserInput)
 					{ break; }
 
-					LobbyPlayer item = lobbyPlayers[playerId];
+					LobbyPlayer lobbyPlayer = lobbyPlayers[playerId];
 
-					Player player = item.InputPlayer;
+					Player player = lobbyPlayer.InputPlayer;
 					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.MoveForward) && currentPoint != null)
 					{
 						if (currentPoint.up != null)
@@ -455,7 +455,7 @@ namespace RogulikeMap
 								if (r == MessageBox.DialogResult.Yes)
 								{
 									GameGlobals.Global.blockUserInputCinematic = false;
-									TestToEnterSelectedPointOnMap(currentPoint, item);
+									TestToEnterSelectedPointOnMap(currentPoint, lobbyPlayer);
 									return;
 								}
 								else
@@ -472,11 +472,11 @@ namespace RogulikeMap
 								}
 
 
-							}, item, LocalizationDictionary.I.Get("menu.map.pendingUpgrade"), MessageBox.DialogType.YesNo, new string[] { "menu.map.enterLevel", "menu.map.enterUpgrade" });
+							}, lobbyPlayer, LocalizationDictionary.I.Get("menu.map.pendingUpgrade"), MessageBox.DialogType.YesNo, new string[] { "menu.map.enterLevel", "menu.map.enterUpgrade" });
 						}
 						else
 						{
-							TestToEnterSelectedPointOnMap(currentPoint, item);
+							TestToEnterSelectedPointOnMap(currentPoint, lobbyPlayer);
 						}
 					}
 					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Back))
@@ -548,12 +548,7 @@ namespace RogulikeMap
 					}
 
 
-					bool cheat = false;
-					if (GameGlobals.Cheats.levelUnlocking)
-					{
-						cheat = true;
-					}
-					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Select) && cheat && currentPoint != null)
+					if (player.GetButtonDown((int)GameGlobals.RewiredButtons.Select) && GameGlobals.Cheats.levelUnlocking && currentPoint != null)
 					{
 						currentPoint.Unlock(false);
 						int exp = regionExpData.GetExp(currentPoint.level.levelClass);
