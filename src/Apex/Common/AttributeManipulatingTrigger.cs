@@ -2,9 +2,7 @@ using UnityEngine;
 namespace Apex.Common
 {
 	using Apex;
-	using Apex.Casting;
 	using Apex.Common;
-	using Apex.ECM;
 
 	/// <summary>
 	/// Sets and/or removes attributes on entry/exit.
