@@ -5,14 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Apex.Casting
-{
-}
-
-namespace Apex.ECM
-{
-}
-
 namespace Apex.Common
 {
     [Flags]
