@@ -519,7 +519,7 @@ namespace UnityEngine
         {
             foreach (var f in SerializedFields(source.GetType()))
             {
-                f.SetValue(target, CloneValue(f.GetValue(source), f.FieldType, map, 0));
+                f.SetValue(target, CloneValue(f.GetValue(source), map, 0));
             }
         }
 
@@ -550,7 +550,7 @@ namespace UnityEngine
 
         private static bool IsListType(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 
-        private static object CloneValue(object value, Type declared, Dictionary<Object, Object> map, int depth)
+        private static object CloneValue(object value, Dictionary<Object, Object> map, int depth)
         {
             if (value == null)
             {
@@ -571,7 +571,7 @@ namespace UnityEngine
                 var copy = Array.CreateInstance(type.GetElementType(), array.Length);
                 for (int i = 0; i < array.Length; i++)
                 {
-                    copy.SetValue(CloneValue(array.GetValue(i), type.GetElementType(), map, depth + 1), i);
+                    copy.SetValue(CloneValue(array.GetValue(i), map, depth + 1), i);
                 }
                 return copy;
             }
@@ -579,10 +579,9 @@ namespace UnityEngine
             {
                 var list = (IList)value;
                 var copy = (IList)Activator.CreateInstance(type);
-                var element = type.GetGenericArguments()[0];
                 foreach (var item in list)
                 {
-                    copy.Add(CloneValue(item, element, map, depth + 1));
+                    copy.Add(CloneValue(item, map, depth + 1));
                 }
                 return copy;
             }
@@ -591,7 +590,7 @@ namespace UnityEngine
                 var copy = type.IsValueType ? System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(value) : NewSerializable(type);
                 foreach (var f in SerializedFields(type))
                 {
-                    f.SetValue(copy, CloneValue(f.GetValue(value), f.FieldType, map, depth + 1));
+                    f.SetValue(copy, CloneValue(f.GetValue(value), map, depth + 1));
                 }
                 return copy;
             }
