@@ -38,7 +38,6 @@ public class LTDescr
     internal Action<float> onUpdateFloat;
     internal Action<Vector3> onUpdateVector;
     internal Action<Color> onUpdateColor;
-    internal bool cancelled;
 
     public int uniqueId { get; } = ++_nextId;
     public int id => uniqueId;

@@ -69,15 +69,5 @@ namespace UnityEngine
         {
             return Coroutine.Start(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            routine?.Stop();
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutine.StopAll(this);
-        }
     }
 }

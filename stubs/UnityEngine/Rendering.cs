@@ -21,10 +21,6 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-    }
-
     public class Material : Object
     {
         public Material(Material source)
@@ -52,16 +48,12 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isVisible = true;
         public Material material;
-        public Material sharedMaterial;
-        public int sortingOrder;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
     public class LineRenderer : Renderer
@@ -81,8 +73,6 @@ namespace UnityEngine
         {
             _positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index) => _positions[index];
     }
 
     public class Camera : Behaviour

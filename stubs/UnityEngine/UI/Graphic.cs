@@ -21,8 +21,6 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
@@ -57,7 +55,6 @@ namespace UnityEngine.UI
         protected Color m_Color = Color.white;
         [SerializeField]
         protected Material m_Material;
-        public bool raycastTarget = true;
         [System.NonSerialized]
         protected UnityAction m_OnDirtyLayoutCallback;
         [System.NonSerialized]
@@ -182,7 +179,6 @@ namespace UnityEngine.UI
         [SerializeField]
         protected string m_Text = "";
         public Font font;
-        public int fontSize = 14;
         public TextAnchor alignment;
 
         public virtual string text
@@ -204,7 +200,6 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         private Sprite m_Sprite;
-        public float fillAmount = 1f;
 
         public Sprite sprite
         {
